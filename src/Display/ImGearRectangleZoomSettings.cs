@@ -1,0 +1,110 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.IO;
+using System.Reflection;
+
+namespace ImageGear.Windows.Controls
+{
+    /// <summary>
+    /// Represents the ImGearRectangleZoomSettings object.
+    /// </summary>
+    [StyleTypedProperty(Property = "SelectionStyle", StyleTargetType = typeof(Rectangle))]
+    public class ImGearRectangleZoomSettings : DependencyObject
+    {
+        internal Rectangle SelectionVisual;
+
+        /// <summary>
+        /// Identifies the MinimumArea dependency property.
+        /// </summary>
+        public static readonly DependencyProperty MinimumAreaProperty = DependencyProperty.Register("MinimumArea",
+            typeof(int), typeof(ImGearRectangleZoomSettings), new PropertyMetadata(0));
+
+        /// <summary>
+        /// Identifies the SelectionStyle dependency property.
+        /// </summary>
+        public static readonly DependencyProperty SelectionStyleProperty = DependencyProperty.Register("SelectionStyle",
+            typeof(Style), typeof(ImGearRectangleZoomSettings), null);
+
+        /// <summary>
+        /// Identifies the Cursor dependency property.
+        /// </summary>
+        public static readonly DependencyProperty CursorProperty = DependencyProperty.Register("Cursor",
+            typeof(Cursor), typeof(ImGearRectangleZoomSettings), null);
+
+        /// <summary>
+        /// Identifies the InteractionArea dependency property.
+        /// </summary>
+        public static readonly DependencyProperty InteractionAreaProperty = DependencyProperty.Register("InteractionArea",
+            typeof(ImGearInteractionArea), typeof(ImGearRectangleZoomSettings), new PropertyMetadata(ImGearInteractionArea.Device));
+
+
+        /// <summary>
+        /// Initializes a new ImGearRectangleZoomSettings instance.
+        /// </summary>
+        public ImGearRectangleZoomSettings()
+        {
+            
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            string assemblyPath = "/" + assembly + ";component/Cursor/ZoomRect.cur";
+            Stream myFileStream = Application.GetResourceStream(new Uri(assemblyPath)).Stream;
+            Cursor = new Cursor(myFileStream);
+
+            SelectionVisual = new Rectangle();
+            Style style = new Style(typeof(Rectangle));
+
+            Setter setter = new Setter(Rectangle.StrokeProperty, new SolidColorBrush(Colors.Gray));
+            style.Setters.Add(setter);
+            Setter setter1 = new Setter(Rectangle.StrokeThicknessProperty, (double)1);
+            style.Setters.Add(setter1);
+
+            SelectionVisual.Style = style;
+            Binding b = new Binding();
+            b.Source = SelectionVisual;
+            b.Path = new PropertyPath("Style");
+            b.Mode = BindingMode.TwoWay;
+            BindingOperations.SetBinding(this, SelectionStyleProperty, b);
+        }
+
+        /// <summary>
+        /// Gets or sets the MinimumArea property value.
+        /// </summary>
+        public int MinimumArea
+        {
+            get { return (int)GetValue(MinimumAreaProperty); }
+            set { SetValue(MinimumAreaProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the SelectionStyle property value.
+        /// </summary>
+        public Style SelectionStyle
+        {
+            get { return (Style)GetValue(SelectionStyleProperty); }
+            set { SetValue(SelectionStyleProperty, value); }
+        }
+
+        private Cursor cursor;
+        /// <summary>
+        /// Gets or sets the Cursor property value.
+        /// </summary>
+        public Cursor Cursor
+        {
+            get { return cursor; }
+            set { cursor = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets InteractionArea property value.
+        /// </summary>
+        public ImGearInteractionArea InteractionArea
+        {
+            get { return (ImGearInteractionArea)GetValue(InteractionAreaProperty); }
+            set { SetValue(InteractionAreaProperty, value); }
+        }
+    }
+}

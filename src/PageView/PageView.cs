@@ -1,0 +1,294 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using ImageGear.ART;
+using ImageGear.Core;
+using ImageGear.Display;
+using ImageGear.Presentation;
+
+namespace ImageGear.Windows.Controls {
+	/// <summary>
+	/// View the <see cref="ImGearPresentationPageDisplay"/> object.
+	/// </summary>
+    public partial class PageView : Control, IImGearCommandManager, IImGearScrollableView {
+        #region Public methods
+        private void ExecuteSetMarkEndLength(object parameter) {
+            int index = ConvertToZoomValue(parameter);
+            if (index < 0)
+                return;
+            if (AnnotationsAreAvailable())
+                ApplyMarkEndLength(index);
+        }
+
+        private void ApplyMarkEndLength(int index) {
+            if (activeAnnotation != null)
+                activeAnnotation.SetEndLength(index);
+        }
+
+        #endregion
+
+        #region Private methods
+        private bool CanExecuteSetMarkEndLength(object parameter) {
+            if (Display == null || Display.ARTPage == null)
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Gets the command associated with this display that sets the end length of a mark.
+        /// </summary>
+        public ICommand SetMarkEndLengthCommand {
+            get {                
+                if (this.markEndLengthCommand == null)
+                    this.markEndLengthCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkEndLength), new ImGearFunc<Object, bool>(CanExecuteSetMarkEndLength), this); ;
+                return markEndLengthCommand;
+            }
+        }
+
+        private void ExecuteSetMarkTextBorderShading(object parameter) {
+            if (parameter is Boolean)
+                if (AnnotationsAreAvailable())
+                    ApplyMarkTextBorderShading((Boolean)parameter);
+        }
+
+        private void ApplyMarkTextBorderShading(bool shading) {
+            if (activeAnnotation != null)
+                activeAnnotation.SetTextBorderShading(shading);
+        }
+
+        private bool CanExecuteSetMarkTextBorderShading(object parameter) {
+            if (Display == null || Display.ARTPage == null)
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Gets the command associated with this display that sets the border shading of a text mark.
+        /// </summary>
+        public ICommand SetMarkTextBorderShadingCommand {
+            get {
+                if (this.magnifierCommand == null)
+                    this.magnifierCommand = new ImGearDelegateCommand(new Action<Object>
+                        (ExecuteSetMarkTextBorderShading), new ImGearFunc<Object, bool>(CanExecuteSetMarkTextBorderShading), this); ;
+                return magnifierCommand;
+            }
+        }
+
+        private void ExecuteSetMarkPinAlignment(object parameter) {
+			if(parameter is ImGearARTPinAlignment)
+	            if (AnnotationsAreAvailable())
+	                ApplyMarkPinAlignment((ImGearARTPinAlignment)parameter);
+        }
+
+        private void ApplyMarkPinAlignment(ImGearARTPinAlignment pinAlignment) {
+            if (activeAnnotation != null)
+                activeAnnotation.SetPinAlignment(pinAlignment);
+        }
+
+        private bool CanExecuteSetMarkPinAlignment(object parameter) {
+            if (Display == null || Display.ARTPage == null)
+                return false;
+			return true;
+        }
+
+        /// <summary>
+        /// Gets the command associated with this display that sets pin alignment to mark.
+        /// </summary>
+        public ICommand SetMarkPinAlignmentCommand {
+            get {
+                if (this.annotationTextCommand == null)
+                    this.annotationTextCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkPinAlignment), new ImGearFunc<Object, bool>(CanExecuteSetMarkPinAlignment), this); ;
+                return annotationTextCommand;
+            }
+        }
+
+        private void AddMarkMenuItems(ImGearARTPage artPage, ImGearARTMark mark) {
+            if (mark == null)
+                return;
+            ImGearPageViewContextMenu menu = (ImGearPageViewContextMenu)this.ContextMenu;
+            switch (mark.Type) {
+                case ImGearARTMarkType.kCurve:
+                    activeAnnotation = new CurveAnnotation((IArtContext)artContext, (ImGearARTCurve)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Curve.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Curve[i]));
+                    break;
+                case ImGearARTMarkType.kPolyline:
+                    activeAnnotation = new PolylineAnnotation((IArtContext)artContext, (ImGearARTPolyline)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Polyline.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polyline[i]));
+                    break;
+                case ImGearARTMarkType.kRuler:
+                    activeAnnotation = new RulerAnnotation((IArtContext)artContext, (ImGearARTRuler)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Ruler.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ruler[i]));
+                    break;
+                case ImGearARTMarkType.kEllipse:
+                    activeAnnotation = new EllipseAnnotation((IArtContext)artContext, (ImGearARTEllipse)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Ellipse.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ellipse[i]));
+                    break;
+                case ImGearARTMarkType.kRectangle:
+                    activeAnnotation = new RectangleAnnotation((IArtContext)artContext, (ImGearARTRectangle)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Rectangle.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Rectangle[i]));
+                    break;
+                case ImGearARTMarkType.kPolygon:
+                    activeAnnotation = new PolygonAnnotation((IArtContext)artContext, (ImGearARTPolygon)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Polygon.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polygon[i]));
+                    break;
+                case ImGearARTMarkType.kLine:
+                    activeAnnotation = new LineAnnotation((IArtContext)artContext, (ImGearARTLine)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Line.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Line[i]));
+                    break;
+                case ImGearARTMarkType.kText:
+                    activeAnnotation = new TextAnnotation((IArtContext)artContext, (ImGearARTText)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Text.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Text[i]));
+                    break;
+                case ImGearARTMarkType.kPoint:
+                    activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
+                    for (int i = 0; i < menu.AnnotationItems.Point.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Point[i]));
+                    break;
+                case ImGearARTMarkType.kImage:
+                    activeAnnotation = new ImageAnnotation((IArtContext)artContext, (ImGearARTImage)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Image.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Image[i]));
+                    break;
+                case ImGearARTMarkType.kPolyRuler:
+                    activeAnnotation = new PolyRulerAnnotation((IArtContext)artContext, (ImGearARTPolyRuler)mark);
+                    for (int i = 0; i < menu.AnnotationItems.PolyRuler.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.PolyRuler[i]));
+                    break;
+                case ImGearARTMarkType.kProtractor:
+                    activeAnnotation = new ProtractorAnnotation((IArtContext)artContext, (ImGearARTProtractor)mark);
+                    for (int i = 0; i < menu.AnnotationItems.Protractor.Count; i++)
+                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Protractor[i]));
+                    break;
+                case ImGearARTMarkType.kCustom:
+                    activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
+                    if (menu.AnnotationItems.Custom != null && menu.AnnotationItems.Custom.ContainsKey(mark.GetType().Name))
+                    {
+                        ImGearCustomMarkMenuItemCollection items = null;
+                        if (menu.AnnotationItems.Custom.TryGetValue(mark.GetType().Name, out items))
+                            for (int i = 0; i < items.Count; i++)
+                                contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(items[i]));
+                    }
+                    break;
+            }
+            if (activeAnnotation == null)
+                activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext);
+            for (int i = 0; i < menu.AnnotationItems.Common.Count; i++)
+                contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Common[i]));
+        }
+        #endregion
+
+        #region Public properties
+        /// <summary>
+        /// Returns the <see cref="ImGearARTMark"/> object for which the context menu is opened.
+        /// </summary>
+        public ImGearARTMark ContextMenuMark {
+            get {
+                if (activeAnnotation != null)
+                    return activeAnnotation.getMark();
+
+                return null;
+            }
+        }
+        #endregion
+
+        #region Protected methods
+        /// <summary>
+        /// When overridden in a derived class, is invoked when the <see cref="E:System.Windows.FrameworkElement.ContextMenuOpening"/> event occurs within this element.
+        /// </summary>
+        /// <param name="e">Information about the routed event.</param>
+        protected override void OnContextMenuOpening(ContextMenuEventArgs e) {
+            if (e.Handled || ContextMenu == null) {
+                base.OnContextMenuOpening(e);
+                return;
+            }
+
+            e.Handled = true;
+	        contextMenu = new ContextMenu();
+	        ContextMenu.DataContext = this;
+            contextMenu.DataContext = ContextMenu.DataContext;
+            Point tmppoint = Mouse.GetPosition(this);
+            if (Display == null)
+                return;
+
+            int index = -1;
+            if (ContextMenu is ImGearPageViewContextMenu) {
+                ImGearPageViewContextMenu menu = (ImGearPageViewContextMenu)ContextMenu;
+                if (Display.ARTPage == null) {
+                    if (menu.PageItems != null)
+                        for (int i = 0; i < menu.PageItems.Count; i++) {
+                            Object obj = menu.PageItems[i];
+                            contextMenu.Items.Add(CloneMenuTree(obj));
+                        }
+                }
+                else {
+	                ImGearARTPage page = (ImGearARTPage)Display.ARTPage;
+                    ImGearDoublePoint[] deviceArea = new ImGearDoublePoint[] { new ImGearDoublePoint(tmppoint.X, tmppoint.Y), //center
+                                                                                new ImGearDoublePoint(tmppoint.X - 1, tmppoint.Y), new ImGearDoublePoint(tmppoint.X + 1, tmppoint.Y), //right and left points
+                                                                                new ImGearDoublePoint(tmppoint.X - 2, tmppoint.Y), new ImGearDoublePoint(tmppoint.X + 2, tmppoint.Y), //right left 2nd points
+                                                                                new ImGearDoublePoint(tmppoint.X, tmppoint.Y - 1), new ImGearDoublePoint(tmppoint.X, tmppoint.Y + 1), //top and bottom
+                                                                                new ImGearDoublePoint(tmppoint.X, tmppoint.Y - 2), new ImGearDoublePoint(tmppoint.X, tmppoint.Y + 2) }; //bottom and top 2nd points
+
+                    foreach (ImGearDoublePoint area in deviceArea) {
+                        index = Display.HitTestCanvas(area, this, Canvas, 0, 0);
+                        if (index >= 0)
+                            break;
+                    }
+                    if (index != -1 && AnnotationsAreAvailable())
+                        AddMarkMenuItems(page, page.MarkGet(index));
+                    else if (menu.PageItems != null)
+                        for (int i = 0; i < menu.PageItems.Count; i++) {
+                            Object obj = menu.PageItems[i];
+                            contextMenu.Items.Add(CloneMenuTree(obj));
+                        }
+                }
+            }
+
+            if (ContextMenu.Items != null)
+                for (int i = 0; i < ContextMenu.Items.Count; i++)
+                    contextMenu.Items.Add(CloneMenuTree(ContextMenu.Items[i]));
+
+            contextMenu.IsOpen = true;
+        }
+
+        /// <summary>
+        /// Releases the context menu and its mark when the <see cref="E:System.Windows.FrameworkElement.ContextMenuClosing"/> event occurs within this element.
+        /// </summary>
+        /// <param name="e">Information about the routed event.</param>
+        protected override void OnContextMenuClosing(ContextMenuEventArgs e) {
+			activeAnnotation = null;
+            contextMenu = null;
+            base.OnContextMenuClosing(e);
+        }
+
+        #endregion
+
+        #region Private methods
+
+        internal void InvalidateCommands() {
+            isFocused = true;
+            OnRequerySuggested(EventArgs.Empty);
+        }
+
+        internal void BindCheckedToCommandParameter(ref MenuItem menuitem) {
+            System.Windows.Data.Binding IsCheckedBinding = new System.Windows.Data.Binding();
+            IsCheckedBinding.RelativeSource = new System.Windows.Data.RelativeSource(System.Windows.Data.RelativeSourceMode.Self);
+            IsCheckedBinding.Path = new PropertyPath(System.Windows.Controls.MenuItem.IsCheckedProperty);
+            IsCheckedBinding.Mode = System.Windows.Data.BindingMode.TwoWay;
+            menuitem.SetBinding(System.Windows.Controls.MenuItem.CommandParameterProperty, IsCheckedBinding);
+        }
+        #endregion
+
+    }
+}

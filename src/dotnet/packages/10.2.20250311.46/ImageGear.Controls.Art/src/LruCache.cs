@@ -1,0 +1,68 @@
+#pragma warning disable
+using System.Collections.Generic;
+using System.Resources;
+using ImageGear.Core;
+namespace PageBindings
+{
+	internal class LruCache<TKey, TValue>
+	{
+		public LruCache(int capacity)
+		{
+			this.capacity = capacity;
+			this.keys = new List<TKey>();
+			this.entries = new ImGearReadOnlyDictionary<TKey, LruCache<TKey, TValue>.Entry>(new Dictionary<TKey, LruCache<TKey, TValue>.Entry>());
+		}
+
+		public TValue GetValue(TKey key)
+		{
+			return this.entries[key].Value;
+		}
+
+		public bool Contains(TKey key)
+		{
+			return this.entries.ContainsKey(key);
+		}
+
+		public void Add(TKey key, TValue value, int size)
+		{
+			while (this.currentSize + size > this.capacity && this.keys.Count > 0)
+			{
+				TKey oldest = this.keys[0];
+				this.keys.RemoveAt(0);
+				int oldestSize = this.entries[oldest].Size;
+				this.currentSize -= oldestSize;
+				this.entries.LockedRemove(oldest);
+			}
+			LruCache<TKey, TValue>.Entry entry = new LruCache<TKey, TValue>.Entry
+			{
+				Value = value,
+				Size = size
+			};
+			this.entries.LockedAdd(key, entry);
+			this.keys.Add(key);
+			this.currentSize += size;
+		}
+
+		public void Remove(TKey key)
+		{
+			this.keys.Remove(key);
+			int size = this.entries[key].Size;
+			this.currentSize -= size;
+			this.entries.LockedRemove(key);
+		}
+
+		private List<TKey> keys;
+
+		private ImGearReadOnlyDictionary<TKey, LruCache<TKey, TValue>.Entry> entries;
+
+		private int capacity;
+
+		private int currentSize;
+
+		public struct Entry
+		{
+			public TValue Value;
+			public int Size;
+		}
+	}
+}
