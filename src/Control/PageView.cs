@@ -152,7 +152,7 @@ namespace ImageGear.Windows.Controls
             toPageDisplay.Orientation.Value = fromPageDisplay.Orientation.Value;
             toPageDisplay.LUT = fromPageDisplay.LUT;
             toPageDisplay.Resampling.Method = fromPageDisplay.Resampling.Method;
-            toPageDisplay.Layout.FitMode = ImGearFitModes.ACTUAL_SIZE;
+            toPageDisplay.Layout.FitMode = ImGearFitModes.ImFitNone;
             toPageDisplay.Layout.Alignment.Horizontal = ImGearAlignmentHModes.LEFT;
             toPageDisplay.Layout.Alignment.Vertical = ImGearAlignmentVModes.TOP;
             ImGearScrollInfo scrollInfo = new ImGearScrollInfo();

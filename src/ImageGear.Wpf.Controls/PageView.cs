@@ -69,7 +69,7 @@ namespace ImageGear.Windows.Controls
 
 		#region Methods to clone the ContextMenu for display
 
-		MenuItem CloneMenuItem(MenuItem mi)
+		internal MenuItem CloneMenuItem(MenuItem mi)
 		{
 			mi.DataContext = this;
 			MenuItem cloned = new MenuItem()
@@ -161,7 +161,7 @@ namespace ImageGear.Windows.Controls
 			return cloned;
 		}
 
-		Separator CloneSeparator(Separator si)
+		internal Separator CloneSeparator(Separator si)
 		{
 			si.DataContext = this;
 			Separator cloned = new Separator()
@@ -259,19 +259,19 @@ namespace ImageGear.Windows.Controls
 			}
 		}
 
-		void ApplyMenuState(ref MenuItem mi)
+		internal void ApplyMenuState(ref MenuItem mi)
 		{
 			if (mi.Command == SetAntialiasCommand)
 			{
 				BindCheckedToCommandParameter(ref mi);
-				if (this.Display.AntiAliasing.Method == ImGearAliasModes.DIRECT
-					|| this.Display.ColorAntiAliasing.Method == ImGearColorAliasModes.DIRECT)
+				if (this.Display.AntiAliasing.Method == ImGearAliasModes.ImAntiAliasFrequencyDomain
+					|| this.Display.ColorAntiAliasing.Method == ImGearColorAliasModes.ImAntiAliasFrequencyDomain)
 					mi.IsChecked = true;
 			}
 			else if (mi.Command == SetResampleCommand)
 			{
 				BindCheckedToCommandParameter(ref mi);
-				if (this.Display.Resampling.Method == ImGearResampleModes.DIRECT)
+				if (this.Display.Resampling.Method == ImGearResampleModes.ImResampleFrequencyDomain)
 					mi.IsChecked = true;
 			}
 			else if (mi.Command == ZoomCommand)
@@ -436,6 +436,13 @@ namespace PageBindings
 		}
 
 		public event System.EventHandler ValueChanged;
+
+		private static void OnValuePropertyChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
+		{
+			SourceBinding binding = (SourceBinding)d;
+			if (binding.ValueChanged != null)
+				binding.ValueChanged(binding, System.EventArgs.Empty);
+		}
 
 		public void ClearValueBinding()
 		{

@@ -111,67 +111,67 @@ namespace ImageGear.Windows.Controls {
                 return;
             ImGearPageViewContextMenu menu = (ImGearPageViewContextMenu)this.ContextMenu;
             switch (mark.Type) {
-                case ImGearARTMarkType.kCurve:
+                case ImGearARTMarkType.ImGearARTMarkCurve:
                     activeAnnotation = new CurveAnnotation((IArtContext)artContext, (ImGearARTCurve)mark);
                     for (int i = 0; i < menu.AnnotationItems.Curve.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Curve[i]));
                     break;
-                case ImGearARTMarkType.kPolyline:
+                case ImGearARTMarkType.ImGearARTMarkPolyline:
                     activeAnnotation = new PolylineAnnotation((IArtContext)artContext, (ImGearARTPolyline)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polyline.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polyline[i]));
                     break;
-                case ImGearARTMarkType.kRuler:
+                case ImGearARTMarkType.ImGearARTMarkRuler:
                     activeAnnotation = new RulerAnnotation((IArtContext)artContext, (ImGearARTRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ruler.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ruler[i]));
                     break;
-                case ImGearARTMarkType.kEllipse:
+                case ImGearARTMarkType.ImGearARTMarkEllipse:
                     activeAnnotation = new EllipseAnnotation((IArtContext)artContext, (ImGearARTEllipse)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ellipse.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ellipse[i]));
                     break;
-                case ImGearARTMarkType.kRectangle:
+                case ImGearARTMarkType.ImGearARTMarkRectangle:
                     activeAnnotation = new RectangleAnnotation((IArtContext)artContext, (ImGearARTRectangle)mark);
                     for (int i = 0; i < menu.AnnotationItems.Rectangle.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Rectangle[i]));
                     break;
-                case ImGearARTMarkType.kPolygon:
+                case ImGearARTMarkType.ImGearARTMarkPolygon:
                     activeAnnotation = new PolygonAnnotation((IArtContext)artContext, (ImGearARTPolygon)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polygon.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polygon[i]));
                     break;
-                case ImGearARTMarkType.kLine:
+                case ImGearARTMarkType.ImGearARTMarkLine:
                     activeAnnotation = new LineAnnotation((IArtContext)artContext, (ImGearARTLine)mark);
                     for (int i = 0; i < menu.AnnotationItems.Line.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Line[i]));
                     break;
-                case ImGearARTMarkType.kText:
+                case ImGearARTMarkType.ImGearARTMarkText:
                     activeAnnotation = new TextAnnotation((IArtContext)artContext, (ImGearARTText)mark);
                     for (int i = 0; i < menu.AnnotationItems.Text.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Text[i]));
                     break;
-                case ImGearARTMarkType.kPoint:
+                case ImGearARTMarkType.ImGearARTMarkPoint:
                     activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
                     for (int i = 0; i < menu.AnnotationItems.Point.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Point[i]));
                     break;
-                case ImGearARTMarkType.kImage:
+                case ImGearARTMarkType.ImGearARTMarkImage:
                     activeAnnotation = new ImageAnnotation((IArtContext)artContext, (ImGearARTImage)mark);
                     for (int i = 0; i < menu.AnnotationItems.Image.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Image[i]));
                     break;
-                case ImGearARTMarkType.kPolyRuler:
+                case ImGearARTMarkType.ImGearARTMarkPolyRuler:
                     activeAnnotation = new PolyRulerAnnotation((IArtContext)artContext, (ImGearARTPolyRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.PolyRuler.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.PolyRuler[i]));
                     break;
-                case ImGearARTMarkType.kProtractor:
+                case ImGearARTMarkType.ImGearARTMarkProtractor:
                     activeAnnotation = new ProtractorAnnotation((IArtContext)artContext, (ImGearARTProtractor)mark);
                     for (int i = 0; i < menu.AnnotationItems.Protractor.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Protractor[i]));
                     break;
-                case ImGearARTMarkType.kCustom:
+                case ImGearARTMarkType.ImGearARTMarkCustom:
                     activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
                     if (menu.AnnotationItems.Custom != null && menu.AnnotationItems.Custom.ContainsKey(mark.GetType().Name))
                     {

@@ -1,7 +1,7 @@
 using ImageGear.Core;
 using ImageGear.Display;
 using ImageGear.Formats;
-using ImageGear.Formats.Pdf;
+using ImageGear.Formats.PDF;
 
 
 using System;

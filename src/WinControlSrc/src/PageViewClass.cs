@@ -19,7 +19,7 @@ namespace ImageGear.Windows.Controls
             if    ((!(immediate)))
                 if    ((AnnotationScaleSettings is ImageGear.Display.ImGearWpfDisplayScaleSettings))
                     isPanning = immediate;
-            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Render, new Action<object>(BringMarksToFront), this);
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Render, new Action<object>(DrawAnnotations), this);
         }
 
         #region 'UpdateAnnotations'  method
@@ -38,7 +38,7 @@ namespace ImageGear.Windows.Controls
                 if    ((this.Display != null))
                 {
                     annotationsPending = true;
-                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Render, new Action<object>(SendMarksToBack), this);
+                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Render, new Action<object>(DrawAnnotations), this);
                 }
             }
         }

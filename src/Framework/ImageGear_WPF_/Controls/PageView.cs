@@ -356,7 +356,7 @@ namespace ImageGear.Windows.Controls
 			}
 		}
 
-		private Canvas CanvasElement
+		internal Canvas Canvas
 		{
 			get
 			{
@@ -612,9 +612,9 @@ namespace ImageGear.Windows.Controls
 		{
 			AliasModeProperty = DependencyProperty.Register(StringDecoder2.GetString(769315607), typeof(ImGearAliasModes), typeof(PageView), new PropertyMetadata(ImGearAliasModes.SCALE_TO_GRAY));
 			MaxCachedPagesProperty = DependencyProperty.Register(StringDecoder2.GetString(769315604), typeof(int), typeof(PageView), new PropertyMetadata(50));
-			ColorAliasModeProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315600), typeof(ImGearColorAliasModes), typeof(PageView), new PropertyMetadata(ImGearColorAliasModes.NONE));
+			ColorAliasModeProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315600), typeof(ImGearColorAliasModes), typeof(PageView), new PropertyMetadata(ImGearColorAliasModes.ImColorAntiAliasNone));
 			LookupTableProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315637), typeof(ImGearLUT), typeof(PageView), new PropertyMetadata(null));
-			FitModeProperty = DependencyProperty.Register(StringDecoder2.GetString(769315605), typeof(ImGearFitModes), typeof(PageView), new PropertyMetadata(ImGearFitModes.ACTUAL_SIZE));
+			FitModeProperty = DependencyProperty.Register(StringDecoder2.GetString(769315605), typeof(ImGearFitModes), typeof(PageView), new PropertyMetadata(ImGearFitModes.ImFitNone));
 			AutoFitProperty = DependencyProperty.Register(StringDecoder2.GetString(769315593), typeof(bool), typeof(PageView), new PropertyMetadata(true));
 			AlignmentHModeProperty = DependencyProperty.Register(StringDecoder2.GetString(769315602), typeof(ImGearAlignmentHModes), typeof(PageView), new PropertyMetadata(ImGearAlignmentHModes.CENTER));
 			AlignmentVModeProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315599), typeof(ImGearAlignmentVModes), typeof(PageView), new PropertyMetadata(ImGearAlignmentVModes.TOP));
@@ -632,7 +632,7 @@ namespace ImageGear.Windows.Controls
 			MinColumnProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315587), typeof(int), typeof(PageView), new PropertyMetadata(0));
 			MaxRowProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315584), typeof(int), typeof(PageView), new PropertyMetadata(-1));
 			MaxColumnProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315585), typeof(int), typeof(PageView), new PropertyMetadata(0));
-			ResampleModeProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315614), typeof(ImGearResampleModes), typeof(PageView), new PropertyMetadata(ImGearResampleModes.NONE));
+			ResampleModeProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315614), typeof(ImGearResampleModes), typeof(PageView), new PropertyMetadata(ImGearResampleModes.ImResampleNone));
 			ClipRectangleProperty = DependencyProperty.Register(StringDecoder.DecodeString(769315601), typeof(IImGearRectangle), typeof(PageView), new PropertyMetadata(null));
 			RotationStepProperty = DependencyProperty.Register(StringDecoder2.GetString(769315611), typeof(int), typeof(PageView), new PropertyMetadata(0));
 			SelectedMarkIndexProperty = DependencyProperty.Register(StringDecoder2.GetString(769315612), typeof(int), typeof(PageView), new PropertyMetadata(-1));

@@ -56,10 +56,11 @@ namespace ImageGear.Windows.Controls
                 if (tool == null)
                     return;
 
-                if (tool.MouseTool == ImGearMouseTool.None)
+                if ((ImGearMouseTool)tool.MouseTool == ImGearMouseTool.None)
                     return;
 
-                MouseTool = tool.MouseTool - 1;
+                MouseTool = (ImGearMouseTool)(tool.MouseTool - 1);
+                SelectedCustomMarkController = tool.CustomMarkController;
             }
         }
 
@@ -88,7 +89,7 @@ namespace ImageGear.Windows.Controls
                 ImGearPageViewToolbar toolbar = d as ImGearPageViewToolbar;
                 foreach (ImGearPageViewTool item in toolbar.Items) 
                 {
-                    ImGearMouseTool mt = (ImGearMouseTool)e.NewValue + 1;
+                    ImGearPageViewToolbarMouseTool mt = (ImGearPageViewToolbarMouseTool)((ImGearMouseTool)e.NewValue + 1);
                     if (item.MouseTool == mt)
                     {
                         toolbar.SelectedItem = item;

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using ImageGear.Core;
+using Xunit;
+
+namespace ImageGear19.Windows.Controls.Tests
+{
+    public class ImGearReadOnlyDictionaryTests
+    {
+        private readonly Dictionary<string, int> backing = new Dictionary<string, int> { { "one", 1 } };
+
+        private ImGearReadOnlyDictionary<string, int> Create()
+        {
+            return new ImGearReadOnlyDictionary<string, int>(backing);
+        }
+
+        [Fact]
+        public void PublicWritesThrow()
+        {
+            var dict = Create();
+
+            Assert.Throws<InvalidOperationException>(() => dict.Add("two", 2));
+            Assert.Throws<InvalidOperationException>(() => dict.Add(new KeyValuePair<string, int>("two", 2)));
+            Assert.Throws<InvalidOperationException>(() => dict.Clear());
+            Assert.Throws<InvalidOperationException>(() => dict.Remove("one"));
+            Assert.Throws<InvalidOperationException>(() => dict.Remove(new KeyValuePair<string, int>("one", 1)));
+            Assert.Throws<InvalidOperationException>(() => dict["one"] = 5);
+            Assert.Equal(1, backing["one"]);
+            Assert.Single(backing);
+        }
+
+        [Fact]
+        public void LockedAddIsSeenByLookups()
+        {
+            var dict = Create();
+            dict.LockedAdd("two", 2);
+
+            Assert.True(backing.ContainsKey("two"));
+            Assert.True(dict.ContainsKey("two"));
+            Assert.True(dict.TryGetValue("two", out int value));
+            Assert.Equal(2, value);
+            Assert.Equal(2, dict["two"]);
+            Assert.Equal(2, dict.Count);
+        }
+
+        [Fact]
+        public void LockedSetItemReplacesTheValue()
+        {
+            var dict = Create();
+            dict.LockedSetItem("one", 10);
+
+            Assert.Equal(10, backing["one"]);
+            Assert.Equal(10, dict["one"]);
+        }
+
+        [Fact]
+        public void LockedRemoveRemovesTheKey()
+        {
+            var dict = Create();
+            dict.LockedRemove("one");
+
+            Assert.False(backing.ContainsKey("one"));
+            Assert.False(dict.ContainsKey("one"));
+            Assert.False(dict.TryGetValue("one", out _));
+            Assert.Empty(dict);
+        }
+    }
+}
