@@ -28,6 +28,7 @@ namespace ImageGear.Windows.Controls
             Drop += PageView_Drop;
             LostFocus += PageView_LostFocus;
             KeyUp += ImGearPageView_KeyUp;
+            MouseEnter += PageView_MouseEnter;
         }
 
         /// <summary>

@@ -738,19 +738,31 @@ namespace ImageGear.Windows.Controls
                 {
                     if (!this.artPages.ContainsKey(page))
                     {
-                        ImGearMarksLoadingEventArgs e = new ImGearMarksLoadingEventArgs();
-                        e.ARTPage = new ImGearARTPage();
-                        e.thumbnailPage = page;
-                        OnMarksLoading(e);
-                        artPages.LockedAdd(page, e.ARTPage);
+                        ImGearARTPage artPage = LoadARTPage(page);
 
                         if (SelectedPageDisplay != null && this.Items.IndexOf(item) == this.selectedItemIndex && SelectedItems.Count > 0)
                         {
-                            SelectedPageDisplay.ARTPage = e.ARTPage;
+                            SelectedPageDisplay.ARTPage = artPage;
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Gets the ART page of a thumbnail page from the cache, or loads it through the MarksLoading event and caches it.
+        /// </summary>
+        private ImGearARTPage LoadARTPage(ImGearThumbnailPage page)
+        {
+            if (!this.artPages.ContainsKey(page))
+            {
+                ImGearMarksLoadingEventArgs e = new ImGearMarksLoadingEventArgs();
+                e.ARTPage = new ImGearARTPage();
+                e.thumbnailPage = page;
+                OnMarksLoading(e);
+                artPages.LockedAdd(page, e.ARTPage);
+            }
+            return artPages[page];
         }
 
         public ImGearReadOnlyDictionary<ImGearThumbnailPage, ImGearARTPage> ARTPageCache
@@ -1473,6 +1485,7 @@ namespace ImageGear.Windows.Controls
             if (source is Stream)
             {
                 bool convert = false;
+                pageCount = ImGearFileFormats.GetPageCount((Stream)source);
                 if (IsConversionSupported())
                     convert = IsConvertibleFormat((Stream)source);
                 if (convert && IsConversionSupported())
@@ -1488,6 +1501,7 @@ namespace ImageGear.Windows.Controls
                     using (FileStream stream = new FileStream(source.ToString(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         bool convert = false;
+                        pageCount = ImGearFileFormats.GetPageCount(stream);
                         if (IsConversionSupported())
                             convert = IsConvertibleFormat(stream);
                         if (convert && IsConversionSupported())
@@ -1515,6 +1529,108 @@ namespace ImageGear.Windows.Controls
                     pendingRequests.Add(request);
                 workerSemaphore.Release();
             }
+        }
+
+        /// <summary>
+        /// Starts loading the item's page in the background; ApplyLoadedPage shows it in the container when it is loaded.
+        /// </summary>
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            ImGearThumbnailListItem container = element as ImGearThumbnailListItem;
+            if (container == null)
+            {
+                base.PrepareContainerForItemOverride(element, item);
+                return;
+            }
+            CancelLoading(container);
+
+            PageLoadRequest request = new PageLoadRequest();
+            request.Element = element;
+            request.Content = item;
+            request.ThumbnailPage = item is ImGearThumbnailPage ? (ImGearThumbnailPage)item : new ImGearThumbnailPage(item);
+            request.PageNumber = request.ThumbnailPage.PageNumber + 1;
+            request.Caption = request.ThumbnailPage.Caption;
+            request.ItemIndex = this.Items.IndexOf(item);
+            request.ItemWidth = ItemWidth;
+            request.ItemHeight = ItemHeight;
+            lock (request.ThumbnailPage.Source)
+            {
+                request.ARTPage = LoadARTPage(request.ThumbnailPage);
+            }
+
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.WorkerSupportsCancellation = true;
+            worker.DoWork += new DoWorkEventHandler(backgroundWorker_DoWork);
+            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
+            container.ThumbnailBackgroundWorker = worker;
+            container.IsWorking = true;
+            worker.RunWorkerAsync(request);
+        }
+
+        /// <summary>
+        /// Cancels the loading of a container that is cleared or reused.
+        /// </summary>
+        protected override void ClearContainerForItemOverride(DependencyObject element, object item)
+        {
+            if (element is ImGearThumbnailListItem)
+                CancelLoading((ImGearThumbnailListItem)element);
+            base.ClearContainerForItemOverride(element, item);
+        }
+
+        private void CancelLoading(ImGearThumbnailListItem container)
+        {
+            if (container.IsWorking && container.ThumbnailBackgroundWorker != null)
+                container.ThumbnailBackgroundWorker.CancelAsync();
+            container.IsWorking = false;
+            pendingRequests.RemoveAll(r => r.Element == container);
+        }
+
+        /// <summary>
+        /// Loads a thumbnail's page (or takes it from pageInfoCache) and records it there, one of three workers at a time.
+        /// </summary>
+        private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            PageLoadRequest request = (PageLoadRequest)e.Argument;
+            workerSemaphore.WaitOne();
+            if (worker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
+            try
+            {
+                object source = request.ThumbnailPage.Source;
+                lock (source)
+                {
+                    if (!pageInfoCache.Contains(request.ThumbnailPage))
+                    {
+                        PageCacheEntry entry = new PageCacheEntry();
+                        entry.MarkScale = 1.0;
+                        entry.PageCount = 1;
+                        if (source is ImGearPage)
+                            entry.Page = (ImGearPage)source;
+                        else if (source is ImGearDocument)
+                        {
+                            entry.Page = ((ImGearDocument)source).Pages[request.ThumbnailPage.PageNumber];
+                            entry.PageCount = ((ImGearDocument)source).Pages.Count;
+                        }
+                        else
+                            entry.Page = LoadPage(source, request.ThumbnailPage.PageNumber, out entry.PageCount);
+                        pageInfoCache.Add(request.ThumbnailPage, entry, entry.Page == null ? 0 : GetPageSize(entry.Page));
+                    }
+                    PageCacheEntry cached = pageInfoCache.GetValue(request.ThumbnailPage);
+                    request.Page = cached.Page;
+                    request.MarkScale = cached.MarkScale;
+                    request.PageCount = cached.PageCount;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            ((ImGearThumbnailListItem)request.Element).IsWorking = false;
+            e.Cancel = worker.CancellationPending;
+            e.Result = request;
         }
 
         protected override bool IsItemItsOwnContainerOverride(object item)
