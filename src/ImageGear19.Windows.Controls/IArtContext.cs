@@ -12,6 +12,7 @@ namespace ImageGear.Windows.Controls
     /// </summary>
     internal interface IArtContext : IImGearScrollableView
     {
+        void HandleMarkCreating(ref ImGearMarkCreatingEventArgs args);
         ImGearPage Page { get; set; }
         ImGearPresentationPageDisplay Display { get; set; }
         ImGearZoomInfo GetZoomInfo();
