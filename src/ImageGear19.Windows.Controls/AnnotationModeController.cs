@@ -149,8 +149,11 @@ namespace ImageGear.Windows.Controls
             EndDrag();
         }
 
-        // Placeholder until issue 6 (mark commands, context menu and properties window) lands.
-        internal IImGearMarkEditorWindow CreateEditorWindow(ImGearARTMark mark) { throw new NotImplementedException(); }
+        /// <summary>Makes the properties window of a mark on the display's ART page.</summary>
+        internal IImGearMarkEditorWindow CreateEditorWindow(ImGearARTMark mark)
+        {
+            return new MarkEditorWindow(context.Display == null ? null : context.Display.ARTPage as ImGearARTPage);
+        }
 
         private ImGearARTPage ArtPage
         {

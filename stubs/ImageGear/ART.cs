@@ -131,6 +131,7 @@ namespace ImageGear.ART
             BackColor = backColor;
             TextType = textType;
             BorderColor = borderColor;
+            BorderShading = borderShading;
             FontFamily = fontFamily;
             FontSize = fontSize;
             FontStyle = fontStyle;
