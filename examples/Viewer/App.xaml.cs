@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Viewer
+{
+    public partial class App : Application
+    {
+    }
+}
