@@ -332,6 +332,8 @@ namespace ImageGear.Windows.Controls
 				}
 				hasPendingRefresh = true;
 			}
+			if (annotationsReady && activeAnnotation == null)
+				activeAnnotation = new GenericAnnotationMenu(artContext);
 			return annotationsReady;
 		}
 
