@@ -17,10 +17,10 @@ namespace ImageGear.Windows.Controls
             EndViewingTool();
             savedCursor = GetToolCursor(mouseTool);
             Cursor = savedCursor;
-            if (annotationMode && annotationModeController != null)
-                annotationModeController.Refresh();
             if (IsAnnotationTool(mouseTool) && AnnotationsAreAvailable())
                 ApplyAnnotationMode(AnnotationMode);
+            else if (annotationMode && annotationModeController != null)
+                annotationModeController.Refresh();
         }
 
         private static bool IsAnnotationTool(ImGearMouseTool mouseTool)
