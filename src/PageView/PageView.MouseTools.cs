@@ -100,8 +100,13 @@ namespace ImageGear.Windows.Controls
                     Canvas.Children.Add(band);
                     break;
                 case ImGearMouseTool.Magnifier:
-                    parentView = new PageView { Width = MouseToolSettings.Magnifier.Width, Height = MouseToolSettings.Magnifier.Height, IsHitTestVisible = false };
-                    parentView.Display = new ImGearPresentationPageDisplay(Display.Page, Display.ARTPage);
+                    // One magnifier view, made at the first press; its display takes the current page and ART page at each press.
+                    if (parentView == null)
+                        parentView = new PageView { IsHitTestVisible = false, Display = new ImGearPresentationPageDisplay() };
+                    parentView.Width = MouseToolSettings.Magnifier.Width;
+                    parentView.Height = MouseToolSettings.Magnifier.Height;
+                    parentView.Display.Page = Display.Page;
+                    parentView.Display.ARTPage = Display.ARTPage;
                     CopyDisplaySettings(Display, parentView.Display);
                     parentView.Loaded += pageView_Loaded;
                     Canvas.Children.Add(parentView);
@@ -147,7 +152,11 @@ namespace ImageGear.Windows.Controls
         {
             base.OnMouseLeftButtonUp(e);
             if (Display == null || Canvas == null)
+            {
+                // The display was cleared mid-drag: letting the mouse go ends the drag (OnLostMouseCapture).
+                ReleaseMouseCapture();
                 return;
+            }
             Point point = e.GetPosition(Canvas);
             if (IsAnnotationTool(MouseTool))
             {
@@ -173,6 +182,22 @@ namespace ImageGear.Windows.Controls
                 }
             }
             EndViewingTool();
+        }
+
+        /// <summary>
+        /// Losing the mouse (a context menu opening, another window activated, a dialog) ends a drag of a viewing tool
+        /// and the annotation gesture as a release does.
+        /// </summary>
+        protected override void OnLostMouseCapture(MouseEventArgs e)
+        {
+            base.OnLostMouseCapture(e);
+            if (isCapturing)
+                EndViewingTool();
+            if (annotationModeController != null)
+            {
+                Point point = e.GetPosition(Canvas);
+                annotationModeController.CopyFrom_PointerUp(point.X, point.Y);
+            }
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
@@ -202,7 +227,6 @@ namespace ImageGear.Windows.Controls
             {
                 parentView.Loaded -= pageView_Loaded;
                 Canvas.Children.Remove(parentView);
-                parentView = null;
             }
         }
 

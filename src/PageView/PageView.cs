@@ -216,6 +216,7 @@ namespace ImageGear.Windows.Controls {
 
             e.Handled = true;
 	        contextMenu = new ContextMenu();
+            contextMenu.Closed += ContextMenu_Closed;
 	        ContextMenu.DataContext = this;
             contextMenu.DataContext = ContextMenu.DataContext;
             Point tmppoint = Mouse.GetPosition(this);
@@ -270,6 +271,19 @@ namespace ImageGear.Windows.Controls {
 			activeAnnotation = null;
             contextMenu = null;
             base.OnContextMenuClosing(e);
+        }
+
+        /// <summary>
+        /// The menu this view opens itself raises no ContextMenuClosing: releases it and its mark once it has closed,
+        /// after the clicked item's command has run (a menu item runs it after its menu closes, at Render priority).
+        /// </summary>
+        private void ContextMenu_Closed(object sender, RoutedEventArgs e) {
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => {
+                if (contextMenu == sender) {
+                    activeAnnotation = null;
+                    contextMenu = null;
+                }
+            }));
         }
 
         #endregion

@@ -190,8 +190,8 @@ namespace ImageGear.Display
             }
             Geometry g = Compute(view);
             Image image = new Image { Tag = PageTag, Stretch = Stretch.Fill, Width = g.Width, Height = g.Height };
-            bool smooth = Resampling.Method != ImGearResampleModes.ImResampleNone || AntiAliasing.Method != ImGearAliasModes.ImAntiAliasNone
-                || ColorAntiAliasing.Method != ImGearColorAliasModes.ImColorAntiAliasNone;
+            bool smooth = Resampling.Method == ImGearResampleModes.ImResampleFrequencyDomain || AntiAliasing.Method == ImGearAliasModes.ImAntiAliasFrequencyDomain
+                || ColorAntiAliasing.Method == ImGearColorAliasModes.ImAntiAliasFrequencyDomain;
             RenderOptions.SetBitmapScalingMode(image, smooth ? BitmapScalingMode.HighQuality : BitmapScalingMode.NearestNeighbor);
             image.Source = scaleSettings is ImGearNativeDisplayScaleSettings && g.Width * g.Height < 16e6
                 ? new TransformedBitmap(bitmap, new ScaleTransform(g.ZoomX, g.ZoomY)) : (BitmapSource)bitmap;
@@ -204,8 +204,24 @@ namespace ImageGear.Display
             Layout.ImageRect.SetEdges(0, 0, page.DIB.Width, page.DIB.Height);
             Layout.ClipRect.SetEdges((int)(-g.OriginX / g.ZoomX), (int)(-g.OriginY / g.ZoomY),
                 (int)((client.Width - g.OriginX) / g.ZoomX), (int)((client.Height - g.OriginY) / g.ZoomY));
-            UpdateScrollBar(view, ImGearScrollBarType.Horizontal, g.Width, client.Width, scrollX);
-            UpdateScrollBar(view, ImGearScrollBarType.Vertical, g.Height, client.Height, scrollY);
+            UpdateScrollBar(view, ImGearScrollBarType.Horizontal, g.Width, client.Width, scrollX, KeepsBar(view, ImGearScrollBarType.Horizontal, g, client));
+            UpdateScrollBar(view, ImGearScrollBarType.Vertical, g.Height, client.Height, scrollY, KeepsBar(view, ImGearScrollBarType.Vertical, g, client));
+        }
+
+        /// <summary>
+        /// In Fit width (Fit height) the vertical (horizontal) bar narrows the canvas, which refits the page smaller: a bar that
+        /// shows stays while the page fitted to the canvas without it would still overflow, so that showing and hiding it settles.
+        /// </summary>
+        private bool KeepsBar(IImGearScrollableView view, ImGearScrollBarType type, Geometry g, ImGearRectangle client)
+        {
+            if (fixedH || !view.IsScrollBarVisible(type))
+                return false;
+            ImGearSize bar = view.GetScrollBarDimensions(type);
+            if (type == ImGearScrollBarType.Vertical && Layout.FitMode == ImGearFitModes.ImFitToWidth)
+                return g.Height * (client.Width + bar.Width) / client.Width > client.Height;
+            if (type == ImGearScrollBarType.Horizontal && Layout.FitMode == ImGearFitModes.ImFitToHeight)
+                return g.Width * (client.Height + bar.Height) / client.Height > client.Width;
+            return false;
         }
 
         /// <summary>Draws the marks of <paramref name="marksPage"/> (none when null) as shapes over the page; selected marks get handles.</summary>
@@ -228,7 +244,7 @@ namespace ImageGear.Display
             }
         }
 
-        private void UpdateScrollBar(IImGearScrollableView view, ImGearScrollBarType type, double extent, int viewport, double position)
+        private void UpdateScrollBar(IImGearScrollableView view, ImGearScrollBarType type, double extent, int viewport, double position, bool keep)
         {
             ImGearScrollInfo info = new ImGearScrollInfo();
             ImGearScrollBarInfo bar = info.Get(type);
@@ -237,7 +253,7 @@ namespace ImageGear.Display
             bar.Page = viewport;
             bar.Pos = (int)position;
             view.SetScrollParams(type, info, true);
-            view.ShowScrollBar(type, bar.Mode != ImGearScrollBarModes.HIDE && bar.Max > 0);
+            view.ShowScrollBar(type, bar.Mode != ImGearScrollBarModes.HIDE && (bar.Max > 0 || keep));
         }
 
         private static void RemoveTagged(Canvas canvas, object tag)
@@ -279,8 +295,9 @@ namespace ImageGear.Display
             }
             g.ZoomX = fixedH ? zoomH : fit;
             g.ZoomY = fixedV ? zoomV : g.ZoomX * (Layout.AspectRatio.Fixed ? Layout.AspectRatio.Value : 1);
-            g.Width = width * g.ZoomX;
-            g.Height = height * g.ZoomY;
+            // Rounded, so that a page fitted to the client size is not a hair larger than it.
+            g.Width = Math.Round(width * g.ZoomX, 6);
+            g.Height = Math.Round(height * g.ZoomY, 6);
             scrollX = Math.Max(0, Math.Min(scrollX, g.Width - client.Width));
             scrollY = Math.Max(0, Math.Min(scrollY, g.Height - client.Height));
             g.OriginX = g.Width > client.Width ? -scrollX : Align((int)Layout.Alignment.Horizontal, client.Width - g.Width);
