@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using PageBindings;
 using Xunit;
 
@@ -34,6 +36,20 @@ namespace ImageGear19.Windows.Controls.Tests
             Assert.False(cache.Contains("b"));
             Assert.True(cache.Contains("a"));
             Assert.True(cache.Contains("c"));
+        }
+
+        [Fact]
+        public void AddsFromSeveralThreadsKeepTheSizeWithinCapacity()
+        {
+            var cache = new LruCache<int, int>(1000);
+            // Four threads of their own (long running tasks are never run inline by the wait).
+            Task.WaitAll(Enumerable.Range(0, 4).Select(t => Task.Factory.StartNew(() =>
+            {
+                for (int i = t; i < 40000; i += 4)
+                    cache.Add(i, i, 1);
+            }, TaskCreationOptions.LongRunning)).ToArray());
+
+            Assert.Equal(1000, Enumerable.Range(0, 40000).Count(cache.Contains));
         }
 
         [Fact]

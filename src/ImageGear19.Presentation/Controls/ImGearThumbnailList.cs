@@ -83,7 +83,7 @@ namespace ImageGear.Windows.Controls
 						int pageCount = ((ImGearDocument)source).Pages.Count;
 						for (int i = 0; i < pageCount; i++)
 						{
-							ImGearThumbnailPage page = new ImGearThumbnailPage(((ImGearDocument)source).Pages[i], i, caption);
+							ImGearThumbnailPage page = new ImGearThumbnailPage(source, i, caption);
 							adapter._pageList.Add(page);
 						}
 					}

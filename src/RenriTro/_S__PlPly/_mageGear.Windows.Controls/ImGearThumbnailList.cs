@@ -17,6 +17,7 @@ using ImageGear.Core;
 using ImageGear.Display;
 using ImageGear.Formats;
 using ImageGear.Formats.PDF;
+using ImageGear.Processing;
 
 
 namespace ImageGear.Windows.Controls
@@ -257,7 +258,7 @@ namespace ImageGear.Windows.Controls
                         if (source is ImGearPage)
                             ShowSelectedPage((ImGearPage)source, request.ARTPage, StringDecoder2.GetString(769315694));
                         else
-                            ShowSelectedPage(((ImGearDocument)source).Pages[0], request.ARTPage, StringDecoder.DecodeString(769315641));
+                            ShowSelectedPage(((ImGearDocument)source).Pages[page.PageNumber], request.ARTPage, StringDecoder.DecodeString(769315641));
                         return;
                     }
 
@@ -1525,7 +1526,8 @@ namespace ImageGear.Windows.Controls
                 PageLoadRequest request;
                 request = (PageLoadRequest)e.Result;
 
-                if (!pendingRequests.Contains(request))
+                // A result counts only for the container whose current worker produced it.
+                if (((ImGearThumbnailListItem)request.Element).ThumbnailBackgroundWorker == sender && !pendingRequests.Contains(request))
                     pendingRequests.Add(request);
                 workerSemaphore.Release();
             }
@@ -1553,10 +1555,7 @@ namespace ImageGear.Windows.Controls
             request.ItemIndex = this.Items.IndexOf(item);
             request.ItemWidth = ItemWidth;
             request.ItemHeight = ItemHeight;
-            lock (request.ThumbnailPage.Source)
-            {
-                request.ARTPage = LoadARTPage(request.ThumbnailPage);
-            }
+            request.ARTPage = LoadARTPage(request.ThumbnailPage);
 
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerSupportsCancellation = true;
@@ -1581,6 +1580,7 @@ namespace ImageGear.Windows.Controls
         {
             if (container.IsWorking && container.ThumbnailBackgroundWorker != null)
                 container.ThumbnailBackgroundWorker.CancelAsync();
+            container.ThumbnailBackgroundWorker = null;
             container.IsWorking = false;
             pendingRequests.RemoveAll(r => r.Element == container);
         }
@@ -1617,6 +1617,18 @@ namespace ImageGear.Windows.Controls
                         }
                         else
                             entry.Page = LoadPage(source, request.ThumbnailPage.PageNumber, out entry.PageCount);
+                        if (entry.Page != null && entry.Page.DIB != null)
+                        {
+                            // The thumbnail fits the item; the marks keep page coordinates, MarkScale takes them to the thumbnail's.
+                            double scale = Math.Min(request.ItemWidth / entry.Page.DIB.Width, request.ItemHeight / entry.Page.DIB.Height);
+                            if (scale < 1.0)
+                            {
+                                if (source is ImGearPage || source is ImGearDocument)
+                                    entry.Page = entry.Page.Clone();
+                                ImGearProcessing.Resize(entry.Page, Math.Max(1, (int)(entry.Page.DIB.Width * scale)), Math.Max(1, (int)(entry.Page.DIB.Height * scale)), ImGearInterpolationOptions.BILINEAR);
+                                entry.MarkScale = 1.0 / scale;
+                            }
+                        }
                         pageInfoCache.Add(request.ThumbnailPage, entry, entry.Page == null ? 0 : GetPageSize(entry.Page));
                     }
                     PageCacheEntry cached = pageInfoCache.GetValue(request.ThumbnailPage);

@@ -13,42 +13,51 @@ namespace PageBindings
 			this.entries = new ImGearReadOnlyDictionary<TKey, LruCache<TKey, TValue>.Entry>(new Dictionary<TKey, LruCache<TKey, TValue>.Entry>());
 		}
 
+		// Each member locks the key list: the thumbnail list's workers share the caches.
 		public TValue GetValue(TKey key)
 		{
-			return this.entries[key].Value;
+			lock (this.keys)
+				return this.entries[key].Value;
 		}
 
 		public bool Contains(TKey key)
 		{
-			return this.entries.ContainsKey(key);
+			lock (this.keys)
+				return this.entries.ContainsKey(key);
 		}
 
 		public void Add(TKey key, TValue value, int size)
 		{
-			while (this.currentSize + size > this.capacity && this.keys.Count > 0)
+			lock (this.keys)
 			{
-				TKey oldest = this.keys[0];
-				this.keys.RemoveAt(0);
-				int oldestSize = this.entries[oldest].Size;
-				this.currentSize -= oldestSize;
-				this.entries.LockedRemove(oldest);
+				while (this.currentSize + size > this.capacity && this.keys.Count > 0)
+				{
+					TKey oldest = this.keys[0];
+					this.keys.RemoveAt(0);
+					int oldestSize = this.entries[oldest].Size;
+					this.currentSize -= oldestSize;
+					this.entries.LockedRemove(oldest);
+				}
+				LruCache<TKey, TValue>.Entry entry = new LruCache<TKey, TValue>.Entry
+				{
+					Value = value,
+					Size = size
+				};
+				this.entries.LockedAdd(key, entry);
+				this.keys.Add(key);
+				this.currentSize += size;
 			}
-			LruCache<TKey, TValue>.Entry entry = new LruCache<TKey, TValue>.Entry
-			{
-				Value = value,
-				Size = size
-			};
-			this.entries.LockedAdd(key, entry);
-			this.keys.Add(key);
-			this.currentSize += size;
 		}
 
 		public void Remove(TKey key)
 		{
-			this.keys.Remove(key);
-			int size = this.entries[key].Size;
-			this.currentSize -= size;
-			this.entries.LockedRemove(key);
+			lock (this.keys)
+			{
+				this.keys.Remove(key);
+				int size = this.entries[key].Size;
+				this.currentSize -= size;
+				this.entries.LockedRemove(key);
+			}
 		}
 
 		private List<TKey> keys;
