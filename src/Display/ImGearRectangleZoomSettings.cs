@@ -50,7 +50,7 @@ namespace ImageGear.Windows.Controls
         {
             
             Assembly assembly = Assembly.GetExecutingAssembly();
-            string assemblyPath = "/" + assembly + ";component/Cursor/ZoomRect.cur";
+            string assemblyPath = "/" + assembly.GetName().Name + ";component/Cursor/ZoomRect.cur";
             Stream myFileStream = Application.GetResourceStream(new Uri(assemblyPath, UriKind.Relative)).Stream;
             Cursor = new Cursor(myFileStream);
 
@@ -88,14 +88,13 @@ namespace ImageGear.Windows.Controls
             set { SetValue(SelectionStyleProperty, value); }
         }
 
-        private Cursor cursor;
         /// <summary>
         /// Gets or sets the Cursor property value.
         /// </summary>
         public Cursor Cursor
         {
-            get { return cursor; }
-            set { cursor = value; }
+            get { return (Cursor)GetValue(CursorProperty); }
+            set { SetValue(CursorProperty, value); }
         }
 
         /// <summary>

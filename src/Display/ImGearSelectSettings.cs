@@ -55,7 +55,7 @@ namespace ImageGear.Windows.Controls
         public ImGearSelectSettings()
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
-            string assemblyPath = "/" + assembly + ";component/Cursor/Select.cur";
+            string assemblyPath = "/" + assembly.GetName().Name + ";component/Cursor/Select.cur";
             Stream myFileStream = Application.GetResourceStream(new Uri(assemblyPath, UriKind.Relative)).Stream;
             Cursor = new Cursor(myFileStream);
 

@@ -17,7 +17,7 @@ namespace ImageGear.Windows.Controls
         public ImGearZoomOutSettings()
         {
             Assembly myAssembly = Assembly.GetExecutingAssembly();
-            string cursorPath = string.Format(@"pack://application:,,,/{0};component/Resources/Cursors/ZoomOut_indev.cur",myAssembly);
+            string cursorPath = string.Format(@"pack://application:,,,/{0};component/Resources/Cursors/ZoomOut_indev.cur",myAssembly.GetName().Name);
             Stream s = Application.GetResourceStream(new Uri(cursorPath)).Stream;
             Cursor zoomOut = new Cursor(s);
             Cursor = zoomOut;
