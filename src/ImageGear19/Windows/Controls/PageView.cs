@@ -20,7 +20,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.pageZoomed, this, new object[] {e});
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<EventArgs>(this.OnPageZoomed), e);
 				return;
 			}
 
@@ -70,11 +70,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.pageChangedHandler, this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<EventArgs>(this.OnPageScrolled), e);
 
 				return;
 			}
@@ -136,11 +132,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.markAdded, this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ART.ImGearARTMarkEventArgs>(this.OnMarkAdded), e);
 
 				return;
 			}
@@ -202,12 +194,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.markRemovedHandler,
-				   this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ART.ImGearARTMarkEventArgs>(this.OnMarkZOrderChanged), e);
 
 				return;
 			}
@@ -269,11 +256,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.markChangedHandler, this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ART.ImGearARTMarkEventArgs>(this.OnMarkRemoved), e);
 
 				return;
 			}
@@ -335,11 +318,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.markSelectedHandler, this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ART.ImGearARTMarkEventArgs>(this.OnMarkSelectionChanged), e);
 
 				return;
 			}
@@ -401,11 +380,7 @@ namespace ImageGear.Windows.Controls
 		{
 			if (!this.CheckAccess())
 			{
-				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, this.markChanged, this,
-				   new object[]
-				   {
-					  e
-				   });
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ART.ImGearARTMarkEventArgs>(this.OnMarkChanged), e);
 
 				return;
 			}
@@ -838,7 +813,7 @@ namespace ImageGear.Windows.Controls
         {
             ImGearAnnotationPage iArtPage;
 
-            if (iPage != null)
+            if (iPage != null || this.Display != null)
             {
                 fs.Seek(0, SeekOrigin.Begin);
                 iArtPage = ImGearART.LoadPage(fs, eArgs.PageNumber);
