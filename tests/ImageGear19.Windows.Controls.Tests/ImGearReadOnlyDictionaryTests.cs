@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using ImageGear.Core;
 using Xunit;
 
@@ -63,6 +64,40 @@ namespace ImageGear19.Windows.Controls.Tests
             Assert.False(dict.ContainsKey("one"));
             Assert.False(dict.TryGetValue("one", out _));
             Assert.Empty(dict);
+        }
+
+        [Fact]
+        public void IndexerReadsWhileLockedWritesRun()
+        {
+            var dict = Create();
+            int misses = 0;
+            // A thread of its own (a long running task is never run inline).
+            Task writer = Task.Factory.StartNew(() =>
+            {
+                for (int round = 0; round < 3000; round++)
+                {
+                    for (int i = 0; i < 500; i++)
+                        dict.LockedAdd("k" + i, i);
+                    for (int i = 0; i < 500; i++)
+                        dict.LockedRemove("k" + i);
+                }
+            }, TaskCreationOptions.LongRunning);
+
+            while (!writer.IsCompleted)
+            {
+                try
+                {
+                    if (dict["one"] != 1)
+                        misses++;
+                }
+                catch (Exception)
+                {
+                    misses++;
+                }
+            }
+            writer.Wait();
+
+            Assert.Equal(0, misses);
         }
     }
 }

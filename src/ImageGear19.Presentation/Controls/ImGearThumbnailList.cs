@@ -20,9 +20,14 @@ namespace ImageGear.Windows.Controls
 	/// Create a collection of ImGearThumbnailPage objects; only set the thumbnail 
 	/// ItemsSource  to the created collection
 	/// </summary>
-	public class ImGearThumbnailMultiPageAdapter : DependencyObject, IEnumerable<ImGearThumbnailPage>
+	public class ImGearThumbnailMultiPageAdapter : DependencyObject, IEnumerable<ImGearThumbnailPage>, System.Collections.Specialized.INotifyCollectionChanged
 	{
 		private List<ImGearThumbnailPage> _pageList = new List<ImGearThumbnailPage>();
+
+		/// <summary>
+		/// Raised as a reset each time the list of thumbnail pages is rebuilt, so that bound controls show the new list.
+		/// </summary>
+		public event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged;
 
 		/// <summary>
 		/// ItemsSourceProperty
@@ -50,7 +55,10 @@ namespace ImageGear.Windows.Controls
 
 			//Check ItemsSource is null
 			if (adapter.ItemsSource == null)
+			{
+				adapter.RaiseCollectionReset();
 				return;
+			}
 
 			//Remove First
 			if (adapter.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged)
@@ -116,6 +124,13 @@ namespace ImageGear.Windows.Controls
 
 				}
 			}
+			adapter.RaiseCollectionReset();
+		}
+
+		private void RaiseCollectionReset()
+		{
+			if (CollectionChanged != null)
+				CollectionChanged(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
 		}
 
 		private void ItemsSource_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

@@ -1447,8 +1447,9 @@ namespace ImageGear.Windows.Controls
             {
                 ((ImGearPDFPage)page).Dispose();
             }
+            ImGearPage convertedPage = ImGearFileFormats.LoadPage(converted, 0);
             ImGearPDF.Terminate();
-            return ImGearFileFormats.LoadPage(converted, 0);
+            return convertedPage;
         }
 
 

@@ -52,7 +52,7 @@ namespace ImageGear.Core
 
         public TValue this[TKey key]
         {
-            get { return Backing[key]; }
+            get { lock (Backing) { return Backing[key]; } }
             set { throw new InvalidOperationException(); }
         }
 
