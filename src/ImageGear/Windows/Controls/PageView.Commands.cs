@@ -280,13 +280,13 @@ public partial class PageView
   {
     get
     {
-      if (openFileCommand == null)
+      if (zoomCommand == null)
       {
-        openFileCommand = new ImGearDelegateCommand(new Action<object>(ApplyZoom),
+        zoomCommand = new ImGearDelegateCommand(new Action<object>(ApplyZoom),
           new ImGearFunc<object, bool>(CanApplyZoom)
           , this);
       }
-      return openFileCommand;
+      return zoomCommand;
     }
   }
   #endregion
@@ -435,14 +435,14 @@ public partial class PageView
   {
     get
     {
-      if( nextPageCommand == null )
+      if( resampleCommand == null )
       {
-        nextPageCommand = new ImGearDelegateCommand(
+        resampleCommand = new ImGearDelegateCommand(
           new Action<object>(ApplyResample),
           new ImGearFunc<object, bool>(CanApplyResample)
           , this);
       }
-      return nextPageCommand;
+      return resampleCommand;
     }
   }
   #endregion Resampling
@@ -503,14 +503,14 @@ public partial class PageView
   {
     get
     {
-      if (firstPageCommand == null)
+      if (wpfScalingCommand == null)
       {
-        firstPageCommand = new ImGearDelegateCommand(
+        wpfScalingCommand = new ImGearDelegateCommand(
           new Action<object>(UseWpfScaling),
           new ImGearFunc<object, bool>(CanUseWpfScaling)
           , this);
       }
-      return firstPageCommand;
+      return wpfScalingCommand;
     }
   }
   #endregion WPFScaling
@@ -546,14 +546,14 @@ public partial class PageView
   {
     get
     {
-      if (delegateCommand == null)
+      if (markPropertiesWindowCommand == null)
       {
-        delegateCommand = new ImGearDelegateCommand(
+        markPropertiesWindowCommand = new ImGearDelegateCommand(
           new Action<object>(ShowMarkPropertiesFromMenu),
           new ImGearFunc<object, bool>(CanShowMarkProperties)
           , this);
       }
-      return delegateCommand;
+      return markPropertiesWindowCommand;
     }
   }
 

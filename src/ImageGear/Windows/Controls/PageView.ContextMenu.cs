@@ -42,9 +42,9 @@ namespace ImageGear.Windows.Controls {
         /// </summary>
         public ICommand SetMarkEndLengthCommand {
             get {                
-                if (this.markEndLengthCommand == null)
-                    this.markEndLengthCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkEndLength), new ImGearFunc<Object, bool>(CanExecuteSetMarkEndLength), this); ;
-                return markEndLengthCommand;
+                if (this.endLengthCommand == null)
+                    this.endLengthCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkEndLength), new ImGearFunc<Object, bool>(CanExecuteSetMarkEndLength), this);
+                return endLengthCommand;
             }
         }
 
@@ -71,10 +71,10 @@ namespace ImageGear.Windows.Controls {
         /// </summary>
         public ICommand SetMarkTextBorderShadingCommand {
             get {
-                if (this.magnifierCommand == null)
-                    this.magnifierCommand = new ImGearDelegateCommand(new Action<Object>
-                        (ExecuteSetMarkTextBorderShading), new ImGearFunc<Object, bool>(CanExecuteSetMarkTextBorderShading), this); ;
-                return magnifierCommand;
+                if (this.textBorderShadingCommand == null)
+                    this.textBorderShadingCommand = new ImGearDelegateCommand(new Action<Object>
+                        (ExecuteSetMarkTextBorderShading), new ImGearFunc<Object, bool>(CanExecuteSetMarkTextBorderShading), this);
+                return textBorderShadingCommand;
             }
         }
 
@@ -100,9 +100,9 @@ namespace ImageGear.Windows.Controls {
         /// </summary>
         public ICommand SetMarkPinAlignmentCommand {
             get {
-                if (this.annotationTextCommand == null)
-                    this.annotationTextCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkPinAlignment), new ImGearFunc<Object, bool>(CanExecuteSetMarkPinAlignment), this); ;
-                return annotationTextCommand;
+                if (this.pinAlignmentCommand == null)
+                    this.pinAlignmentCommand = new ImGearDelegateCommand(new Action<Object>(ExecuteSetMarkPinAlignment), new ImGearFunc<Object, bool>(CanExecuteSetMarkPinAlignment), this);
+                return pinAlignmentCommand;
             }
         }
 

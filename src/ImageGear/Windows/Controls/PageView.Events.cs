@@ -36,7 +36,7 @@ namespace ImageGear.Windows.Controls
 		{
 			add
 			{
-				System.EventHandler @delegate = this.pageChangedHandler;
+				System.EventHandler @delegate = this.pageScrolled;
 				System.EventHandler handler2;
 
 				do
@@ -45,13 +45,13 @@ namespace ImageGear.Windows.Controls
 					System.EventHandler eventHandler = (System.EventHandler)System.Delegate.Combine(handler2, value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.pageChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.pageScrolled, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
 			remove
 			{
-				System.EventHandler @delegate = this.pageChangedHandler;
+				System.EventHandler @delegate = this.pageScrolled;
 				System.EventHandler handler2;
 
 				do
@@ -60,7 +60,7 @@ namespace ImageGear.Windows.Controls
 					System.EventHandler eventHandler = (System.EventHandler)System.Delegate.Remove(handler2, value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.pageChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.pageScrolled, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
@@ -75,9 +75,9 @@ namespace ImageGear.Windows.Controls
 				return;
 			}
 
-			if (this.pageChangedHandler != null)
+			if (this.pageScrolled != null)
 			{
-				this.pageChangedHandler(this, e);
+				this.pageScrolled(this, e);
 			}
 
 			this.UpdateIfAutomatic();
@@ -151,7 +151,7 @@ namespace ImageGear.Windows.Controls
 		{
 			add
 			{
-				ImGearARTMarkEventHandler @delegate = this.markRemovedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markZOrderChanged;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -164,13 +164,13 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markRemovedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markZOrderChanged, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
 			remove
 			{
-				ImGearARTMarkEventHandler @delegate = this.markRemovedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markZOrderChanged;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -183,7 +183,7 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markRemovedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markZOrderChanged, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
@@ -199,9 +199,9 @@ namespace ImageGear.Windows.Controls
 				return;
 			}
 
-			if (this.markRemovedHandler != null)
+			if (this.markZOrderChanged != null)
 			{
-				this.markRemovedHandler(this, e);
+				this.markZOrderChanged(this, e);
 			}
 
 			this.RefreshAnnotations(true);
@@ -213,7 +213,7 @@ namespace ImageGear.Windows.Controls
 		{
 			add
 			{
-				ImGearARTMarkEventHandler @delegate = this.markChangedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markRemoved;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -226,13 +226,13 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markRemoved, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
 			remove
 			{
-				ImGearARTMarkEventHandler @delegate = this.markChangedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markRemoved;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -245,7 +245,7 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markRemoved, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
@@ -261,9 +261,9 @@ namespace ImageGear.Windows.Controls
 				return;
 			}
 
-			if (this.markChangedHandler != null)
+			if (this.markRemoved != null)
 			{
-				this.markChangedHandler(this, e);
+				this.markRemoved(this, e);
 			}
 
 			this.RefreshAnnotations(false);
@@ -275,7 +275,7 @@ namespace ImageGear.Windows.Controls
 		{
 			add
 			{
-				ImGearARTMarkEventHandler @delegate = this.markSelectedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markSelectionChanged;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -288,13 +288,13 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markSelectedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markSelectionChanged, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
 			remove
 			{
-				ImGearARTMarkEventHandler @delegate = this.markSelectedHandler;
+				ImGearARTMarkEventHandler @delegate = this.markSelectionChanged;
 				ImGearARTMarkEventHandler handler2;
 
 				do
@@ -307,7 +307,7 @@ namespace ImageGear.Windows.Controls
 						     value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.markSelectedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.markSelectionChanged, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
@@ -323,9 +323,9 @@ namespace ImageGear.Windows.Controls
 				return;
 			}
 
-			if (this.markSelectedHandler != null)
+			if (this.markSelectionChanged != null)
 			{
-				this.markSelectedHandler(this, e);
+				this.markSelectionChanged(this, e);
 			}
 
 			this.RefreshAnnotations(true);
@@ -399,7 +399,7 @@ namespace ImageGear.Windows.Controls
 		{
 			add
 			{
-				System.EventHandler @delegate = this.displayChangedHandler;
+				System.EventHandler @delegate = this.requerySuggested;
 				System.EventHandler handler2;
 
 				do
@@ -408,13 +408,13 @@ namespace ImageGear.Windows.Controls
 					System.EventHandler eventHandler = (System.EventHandler)System.Delegate.Combine(handler2, value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.displayChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.requerySuggested, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
 			remove
 			{
-				System.EventHandler @delegate = this.displayChangedHandler;
+				System.EventHandler @delegate = this.requerySuggested;
 				System.EventHandler handler2;
 
 				do
@@ -423,7 +423,7 @@ namespace ImageGear.Windows.Controls
 					System.EventHandler eventHandler = (System.EventHandler)System.Delegate.Remove(handler2, value);
 
 					@delegate = System.Threading.Interlocked
-					   .CompareExchange(ref this.displayChangedHandler, eventHandler, handler2);
+					   .CompareExchange(ref this.requerySuggested, eventHandler, handler2);
 				}
 				while (@delegate != handler2);
 			}
@@ -432,9 +432,9 @@ namespace ImageGear.Windows.Controls
 
 		protected void OnRequerySuggested(EventArgs e)
 		{
-			if (this.displayChangedHandler != null)
+			if (this.requerySuggested != null)
 			{
-				this.displayChangedHandler(this, e);
+				this.requerySuggested(this, e);
 			}
 		}
 
@@ -512,7 +512,7 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				return this.horizontalLargeIncrement;
+				return this.verticalSmallChange;
 			}
 		}
 

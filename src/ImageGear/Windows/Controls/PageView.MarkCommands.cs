@@ -61,11 +61,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (fitWidthCommand == null)
+				if (pasteMarkCommand == null)
 				{
-					fitWidthCommand = new ImGearDelegateCommand(new Action<object>(ExecutePaste), new ImGearFunc<object, bool>(CanPaste), this);
+					pasteMarkCommand = new ImGearDelegateCommand(new Action<object>(ExecutePaste), new ImGearFunc<object, bool>(CanPaste), this);
 				}
-				return fitWidthCommand;
+				return pasteMarkCommand;
 			}
 		}
 
@@ -190,11 +190,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (rotateRightCommand == null)
+				if (sendToBackCommand == null)
 				{
-					rotateRightCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSendToBack), new ImGearFunc<object, bool>(CanSendToBack), this);
+					sendToBackCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSendToBack), new ImGearFunc<object, bool>(CanSendToBack), this);
 				}
-				return rotateRightCommand;
+				return sendToBackCommand;
 			}
 		}
 
@@ -235,11 +235,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (copyCommand == null)
+				if (thicknessCommand == null)
 				{
-					copyCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetThickness), new ImGearFunc<object, bool>(CanSetThickness), this);
+					thicknessCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetThickness), new ImGearFunc<object, bool>(CanSetThickness), this);
 				}
-				return copyCommand;
+				return thicknessCommand;
 			}
 		}
 
@@ -278,11 +278,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (pasteCommand == null)
+				if (startHeadTypeCommand == null)
 				{
-					pasteCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStartHeadType), new ImGearFunc<object, bool>(CanSetStartHeadType), this);
+					startHeadTypeCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStartHeadType), new ImGearFunc<object, bool>(CanSetStartHeadType), this);
 				}
-				return pasteCommand;
+				return startHeadTypeCommand;
 			}
 		}
 
@@ -321,11 +321,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (deleteCommand == null)
+				if (endHeadTypeCommand == null)
 				{
-					deleteCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetEndHeadType), new ImGearFunc<object, bool>(CanSetEndHeadType), this);
+					endHeadTypeCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetEndHeadType), new ImGearFunc<object, bool>(CanSetEndHeadType), this);
 				}
-				return deleteCommand;
+				return endHeadTypeCommand;
 			}
 		}
 
@@ -364,11 +364,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (selectAllCommand == null)
+				if (styleCommand == null)
 				{
-					selectAllCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStyle), new ImGearFunc<object, bool>(CanSetStyle), this);
+					styleCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStyle), new ImGearFunc<object, bool>(CanSetStyle), this);
 				}
-				return selectAllCommand;
+				return styleCommand;
 			}
 		}
 
@@ -581,11 +581,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				if (selectToolCommand == null)
+				if (startLengthCommand == null)
 				{
-					selectToolCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStartLength), new ImGearFunc<object, bool>(CanSetStartLength), this);
+					startLengthCommand = new ImGearDelegateCommand(new Action<object>(ExecuteSetStartLength), new ImGearFunc<object, bool>(CanSetStartLength), this);
 				}
-				return selectToolCommand;
+				return startLengthCommand;
 			}
 		}
 

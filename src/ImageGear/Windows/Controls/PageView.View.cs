@@ -17,7 +17,7 @@ namespace ImageGear.Windows.Controls
         {
             horizontalSmallChange = new ScrollBarIncrement(10, ScrollBarIncrementType.Absolute);
             horizontalLargeChange = new ScrollBarIncrement(90, ScrollBarIncrementType.Relative);
-            horizontalLargeIncrement = new ScrollBarIncrement(10, ScrollBarIncrementType.Absolute);
+            verticalSmallChange = new ScrollBarIncrement(10, ScrollBarIncrementType.Absolute);
             verticalLargeChange = new ScrollBarIncrement(90, ScrollBarIncrementType.Relative);
             MouseToolSettings = new ImGearMouseToolSettings();
             ImageScaleSettings = new ImGearWpfDisplayScaleSettings();

@@ -57,39 +57,39 @@ namespace ImageGear.Windows.Controls
 
 		private bool isFocused;
 
-		private ImGearDelegateCommand openFileCommand;
+		private ImGearDelegateCommand zoomCommand;
 
 		private ImGearDelegateCommand fitModeCommand;
 
 		private ImGearDelegateCommand antialiasCommand;
 
-		private ImGearDelegateCommand nextPageCommand;
+		private ImGearDelegateCommand resampleCommand;
 
 		private ImGearDelegateCommand imageGearScalingCommand;
 
-		private ImGearDelegateCommand firstPageCommand;
+		private ImGearDelegateCommand wpfScalingCommand;
 
-		private ImGearDelegateCommand delegateCommand;
+		private ImGearDelegateCommand markPropertiesWindowCommand;
 
 		private ImGearDelegateCommand markCutCommand;
 
 		private ImGearDelegateCommand copyMarkCommand;
 
-		private ImGearDelegateCommand fitWidthCommand;
+		private ImGearDelegateCommand pasteMarkCommand;
 
 		private ImGearDelegateCommand deleteMarkCommand;
 
 		private ImGearDelegateCommand bringToFrontCommand;
 
-		private ImGearDelegateCommand rotateRightCommand;
+		private ImGearDelegateCommand sendToBackCommand;
 
-		private ImGearDelegateCommand copyCommand;
+		private ImGearDelegateCommand thicknessCommand;
 
-		private ImGearDelegateCommand pasteCommand;
+		private ImGearDelegateCommand startHeadTypeCommand;
 
-		private ImGearDelegateCommand deleteCommand;
+		private ImGearDelegateCommand endHeadTypeCommand;
 
-		private ImGearDelegateCommand selectAllCommand;
+		private ImGearDelegateCommand styleCommand;
 
 		private ImGearDelegateCommand precisionCommand;
 
@@ -99,13 +99,13 @@ namespace ImageGear.Windows.Controls
 
 		private ImGearDelegateCommand closedCommand;
 
-		private ImGearDelegateCommand selectToolCommand;
+		private ImGearDelegateCommand startLengthCommand;
 
-		private ImGearDelegateCommand markEndLengthCommand;
+		private ImGearDelegateCommand endLengthCommand;
 
-		private ImGearDelegateCommand magnifierCommand;
+		private ImGearDelegateCommand textBorderShadingCommand;
 
-		private ImGearDelegateCommand annotationTextCommand;
+		private ImGearDelegateCommand pinAlignmentCommand;
 
 		private SourceBinding pageBufferOne;
 
@@ -267,19 +267,19 @@ namespace ImageGear.Windows.Controls
 
 		private EventHandler pageZoomed;
 
-		private EventHandler pageChangedHandler;
+		private EventHandler pageScrolled;
 
 		private ImGearARTMarkEventHandler markAdded;
 
-		private ImGearARTMarkEventHandler markRemovedHandler;
+		private ImGearARTMarkEventHandler markZOrderChanged;
 
-		private ImGearARTMarkEventHandler markChangedHandler;
+		private ImGearARTMarkEventHandler markRemoved;
 
-		private ImGearARTMarkEventHandler markSelectedHandler;
+		private ImGearARTMarkEventHandler markSelectionChanged;
 
 		private ImGearARTMarkEventHandler markChanged;
 
-		private EventHandler displayChangedHandler;
+		private EventHandler requerySuggested;
 
 		private ImGearMarkCreatingEventHandler markCreating;
 
@@ -287,7 +287,7 @@ namespace ImageGear.Windows.Controls
 
 		private ScrollBarIncrement horizontalLargeChange;
 
-		private ScrollBarIncrement horizontalLargeIncrement;
+		private ScrollBarIncrement verticalSmallChange;
 
 		private ScrollBarIncrement verticalLargeChange;
 
