@@ -37,36 +37,36 @@ namespace ImageGear.Windows.Controls
             ImGearPageDisplay display = (ImGearPageDisplay)view.Display.InternalUseOnly();
 
             view.SubscribeDisplayEvents();
-            if (view.pageBufferOne != null)
+            if (view.pageNotifier != null)
             {
-                view.pageBufferOne.ClearValueBinding();
+                view.pageNotifier.ClearValueBinding();
             }
-            view.pageBufferOne = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315640));
-            view.pageBufferOne.ValueChanged += view.notifier_PageValueChanged;
-            if (view.pageBufferTwo != null)
+            view.pageNotifier = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315640));
+            view.pageNotifier.ValueChanged += view.notifier_PageValueChanged;
+            if (view.artPageNotifier != null)
             {
-                view.pageBufferTwo.ClearValueBinding();
+                view.artPageNotifier.ClearValueBinding();
             }
-            view.pageBufferTwo = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315641));
-            view.pageBufferTwo.ValueChanged += view.notifier_ARTPageValueChanged;
+            view.artPageNotifier = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315641));
+            view.artPageNotifier.ValueChanged += view.notifier_ARTPageValueChanged;
             if (view.pageBufferThree != null)
             {
                 view.pageBufferThree.ClearValueBinding();
             }
             view.pageBufferThree = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315638));
             view.pageBufferThree.ValueChanged += view.notifier_ValueChanged;
-            if (view.pageBufferFour != null)
+            if (view.dicomSettingsNotifier != null)
             {
-                view.pageBufferFour.ClearValueBinding();
+                view.dicomSettingsNotifier.ClearValueBinding();
             }
-            view.pageBufferFour = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315639));
-            view.pageBufferFour.ValueChanged += view.notifier_DicomValueChanged;
-            if (view.pageBufferFive != null)
+            view.dicomSettingsNotifier = new SourceBinding((DependencyObject)view.Display, StringDecoder.DecodeString(769315639));
+            view.dicomSettingsNotifier.ValueChanged += view.notifier_DicomValueChanged;
+            if (view.orientationFallbackNotifier != null)
             {
-                view.pageBufferFive.ClearValueBinding();
+                view.orientationFallbackNotifier.ClearValueBinding();
             }
-            view.pageBufferFive = new SourceBinding(view, StringDecoder2.GetString(769315596));
-            view.pageBufferFive.ValueChanged += view.notifier_ValueChanged;
+            view.orientationFallbackNotifier = new SourceBinding(view, StringDecoder2.GetString(769315596));
+            view.orientationFallbackNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding orientationFallbackBinding = new Binding();
             orientationFallbackBinding.Source = display;
             orientationFallbackBinding.Path = new PropertyPath(StringDecoder2.GetString(769315597));
@@ -74,12 +74,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(OrientationFallbackProperty);
             BindingOperations.SetBinding(view, OrientationFallbackProperty, orientationFallbackBinding);
-            if (view.pageBufferSix != null)
+            if (view.aliasModeNotifier != null)
             {
-                view.pageBufferSix.ClearValueBinding();
+                view.aliasModeNotifier.ClearValueBinding();
             }
-            view.pageBufferSix = new SourceBinding(view, StringDecoder.DecodeString(769315636));
-            view.pageBufferSix.ValueChanged += view.notifier_ValueChanged;
+            view.aliasModeNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315636));
+            view.aliasModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding aliasModeBinding = new Binding();
             aliasModeBinding.Source = display.AntiAliasing;
             aliasModeBinding.Path = new PropertyPath(StringDecoder2.GetString(769315594));
@@ -87,12 +87,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(AliasModeProperty);
             BindingOperations.SetBinding(view, AliasModeProperty, aliasModeBinding);
-            if (view.pageBufferThirtyNine != null)
+            if (view.lookupTableNotifier != null)
             {
-                view.pageBufferThirtyNine.ClearValueBinding();
+                view.lookupTableNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyNine = new SourceBinding(view, StringDecoder.DecodeString(769315637));
-            view.pageBufferThirtyNine.ValueChanged += view.notifier_DisplaySummaryLUTValueChanged;
+            view.lookupTableNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315637));
+            view.lookupTableNotifier.ValueChanged += view.notifier_DisplaySummaryLUTValueChanged;
             Binding lookupTableBinding = new Binding();
             lookupTableBinding.Source = display;
             lookupTableBinding.Path = new PropertyPath(StringDecoder2.GetString(769315595));
@@ -100,12 +100,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(LookupTableProperty);
             BindingOperations.SetBinding(view, LookupTableProperty, lookupTableBinding);
-            if (view.pageBufferSeven != null)
+            if (view.maxCachedPagesNotifier != null)
             {
-                view.pageBufferSeven.ClearValueBinding();
+                view.maxCachedPagesNotifier.ClearValueBinding();
             }
-            view.pageBufferSeven = new SourceBinding(view, StringDecoder.DecodeString(769315634));
-            view.pageBufferSeven.ValueChanged += view.notifier_ValueChanged;
+            view.maxCachedPagesNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315634));
+            view.maxCachedPagesNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding maxCachedPagesBinding = new Binding();
             maxCachedPagesBinding.Source = display.AntiAliasing;
             maxCachedPagesBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315635));
@@ -113,12 +113,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(MaxCachedPagesProperty);
             BindingOperations.SetBinding(view, MaxCachedPagesProperty, maxCachedPagesBinding);
-            if (view.pageBufferEight != null)
+            if (view.colorAliasModeNotifier != null)
             {
-                view.pageBufferEight.ClearValueBinding();
+                view.colorAliasModeNotifier.ClearValueBinding();
             }
-            view.pageBufferEight = new SourceBinding(view, StringDecoder2.GetString(769315592));
-            view.pageBufferEight.ValueChanged += view.notifier_ValueChanged;
+            view.colorAliasModeNotifier = new SourceBinding(view, StringDecoder2.GetString(769315592));
+            view.colorAliasModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding colorAliasModeBinding = new Binding();
             colorAliasModeBinding.Source = display.ColorAntiAliasing;
             colorAliasModeBinding.Path = new PropertyPath(StringDecoder2.GetString(769315594));
@@ -126,12 +126,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ColorAliasModeProperty);
             BindingOperations.SetBinding(view, ColorAliasModeProperty, colorAliasModeBinding);
-            if (view.pageBufferNine != null)
+            if (view.fitModeNotifier != null)
             {
-                view.pageBufferNine.ClearValueBinding();
+                view.fitModeNotifier.ClearValueBinding();
             }
-            view.pageBufferNine = new SourceBinding(view, StringDecoder.DecodeString(769315632));
-            view.pageBufferNine.ValueChanged += view.notifier_ValueChanged;
+            view.fitModeNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315632));
+            view.fitModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding fitModeBinding = new Binding();
             fitModeBinding.Source = display.Layout;
             fitModeBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315633));
@@ -139,12 +139,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(FitModeProperty);
             BindingOperations.SetBinding(view, FitModeProperty, fitModeBinding);
-            if (view.pageBufferTen != null)
+            if (view.autoFitNotifier != null)
             {
-                view.pageBufferTen.ClearValueBinding();
+                view.autoFitNotifier.ClearValueBinding();
             }
-            view.pageBufferTen = new SourceBinding(view, StringDecoder2.GetString(769315593));
-            view.pageBufferTen.ValueChanged += view.notifier_ValueChanged;
+            view.autoFitNotifier = new SourceBinding(view, StringDecoder2.GetString(769315593));
+            view.autoFitNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding autoFitBinding = new Binding();
             autoFitBinding.Source = display.Layout;
             autoFitBinding.Path = new PropertyPath(StringDecoder2.GetString(769315590));
@@ -152,12 +152,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(AutoFitProperty);
             BindingOperations.SetBinding(view, AutoFitProperty, autoFitBinding);
-            if (view.pageBufferEleven != null)
+            if (view.alignmentHModeNotifier != null)
             {
-                view.pageBufferEleven.ClearValueBinding();
+                view.alignmentHModeNotifier.ClearValueBinding();
             }
-            view.pageBufferEleven = new SourceBinding(view, StringDecoder.DecodeString(769315598));
-            view.pageBufferEleven.ValueChanged += view.notifier_ValueChanged;
+            view.alignmentHModeNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315598));
+            view.alignmentHModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding alignmentHModeBinding = new Binding();
             alignmentHModeBinding.Source = display.Layout.Alignment;
             alignmentHModeBinding.Path = new PropertyPath(StringDecoder2.GetString(769315591));
@@ -165,12 +165,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(AlignmentHModeProperty);
             BindingOperations.SetBinding(view, AlignmentHModeProperty, alignmentHModeBinding);
-            if (view.pageBufferTwelve != null)
+            if (view.alignmentVModeNotifier != null)
             {
-                view.pageBufferTwelve.ClearValueBinding();
+                view.alignmentVModeNotifier.ClearValueBinding();
             }
-            view.pageBufferTwelve = new SourceBinding(view, StringDecoder.DecodeString(769315599));
-            view.pageBufferTwelve.ValueChanged += view.notifier_ValueChanged;
+            view.alignmentVModeNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315599));
+            view.alignmentVModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding alignmentVModeBinding = new Binding();
             alignmentVModeBinding.Source = display.Layout.Alignment;
             alignmentVModeBinding.Path = new PropertyPath(StringDecoder2.GetString(769315588));
@@ -178,12 +178,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(AlignmentVModeProperty);
             BindingOperations.SetBinding(view, AlignmentVModeProperty, alignmentVModeBinding);
-            if (view.pageBufferThirteen != null)
+            if (view.autoScrollNotifier != null)
             {
-                view.pageBufferThirteen.ClearValueBinding();
+                view.autoScrollNotifier.ClearValueBinding();
             }
-            view.pageBufferThirteen = new SourceBinding(view, StringDecoder.DecodeString(769315596));
-            view.pageBufferThirteen.ValueChanged += view.notifier_ValueChanged;
+            view.autoScrollNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315596));
+            view.autoScrollNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding autoScrollBinding = new Binding();
             autoScrollBinding.Source = display.Layout.AspectRatio;
             autoScrollBinding.Path = new PropertyPath(StringDecoder2.GetString(769315589));
@@ -191,12 +191,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(IsAutoScrollEnabledProperty);
             BindingOperations.SetBinding(view, IsAutoScrollEnabledProperty, autoScrollBinding);
-            if (view.pageBufferFourteen != null)
+            if (view.zoomFactorNotifier != null)
             {
-                view.pageBufferFourteen.ClearValueBinding();
+                view.zoomFactorNotifier.ClearValueBinding();
             }
-            view.pageBufferFourteen = new SourceBinding(view, StringDecoder.DecodeString(769315597));
-            view.pageBufferFourteen.ValueChanged += view.notifier_ValueChanged;
+            view.zoomFactorNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315597));
+            view.zoomFactorNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding zoomFactorBinding = new Binding();
             zoomFactorBinding.Source = display.Layout.AspectRatio;
             zoomFactorBinding.Path = new PropertyPath(StringDecoder2.GetString(769315586));
@@ -204,12 +204,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ZoomFactorProperty);
             BindingOperations.SetBinding(view, ZoomFactorProperty, zoomFactorBinding);
-            if (view.pageBufferFifteen != null)
+            if (view.currentRowNotifier != null)
             {
-                view.pageBufferFifteen.ClearValueBinding();
+                view.currentRowNotifier.ClearValueBinding();
             }
-            view.pageBufferFifteen = new SourceBinding(view, StringDecoder.DecodeString(769315594));
-            view.pageBufferFifteen.ValueChanged += view.notifier_ValueChanged;
+            view.currentRowNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315594));
+            view.currentRowNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding currentRowBinding = new Binding();
             currentRowBinding.Source = display.Layout.ClipRect;
             currentRowBinding.Path = new PropertyPath(StringDecoder2.GetString(769315587));
@@ -217,12 +217,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(CurrentRowProperty);
             BindingOperations.SetBinding(view, CurrentRowProperty, currentRowBinding);
-            if (view.pageBufferSixteen != null)
+            if (view.viewportColumnNotifier != null)
             {
-                view.pageBufferSixteen.ClearValueBinding();
+                view.viewportColumnNotifier.ClearValueBinding();
             }
-            view.pageBufferSixteen = new SourceBinding(view, StringDecoder.DecodeString(769315595));
-            view.pageBufferSixteen.ValueChanged += view.notifier_ValueChanged;
+            view.viewportColumnNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315595));
+            view.viewportColumnNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding viewportColumnBinding = new Binding();
             viewportColumnBinding.Source = display.Layout.ClipRect;
             viewportColumnBinding.Path = new PropertyPath(StringDecoder2.GetString(769315584));
@@ -230,12 +230,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ViewportColumnProperty);
             BindingOperations.SetBinding(view, ViewportColumnProperty, viewportColumnBinding);
-            if (view.pageBufferSeventeen != null)
+            if (view.rowIndexNotifier != null)
             {
-                view.pageBufferSeventeen.ClearValueBinding();
+                view.rowIndexNotifier.ClearValueBinding();
             }
-            view.pageBufferSeventeen = new SourceBinding(view, StringDecoder.DecodeString(769315592));
-            view.pageBufferSeventeen.ValueChanged += view.notifier_ValueChanged;
+            view.rowIndexNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315592));
+            view.rowIndexNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding rowIndexBinding = new Binding();
             rowIndexBinding.Source = display.Layout.ClipRect;
             rowIndexBinding.Path = new PropertyPath(StringDecoder2.GetString(769315585));
@@ -243,12 +243,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(RowIndexProperty);
             BindingOperations.SetBinding(view, RowIndexProperty, rowIndexBinding);
-            if (view.pageBufferEighteen != null)
+            if (view.columnIndexNotifier != null)
             {
-                view.pageBufferEighteen.ClearValueBinding();
+                view.columnIndexNotifier.ClearValueBinding();
             }
-            view.pageBufferEighteen = new SourceBinding(view, StringDecoder.DecodeString(769315593));
-            view.pageBufferEighteen.ValueChanged += view.notifier_ValueChanged;
+            view.columnIndexNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315593));
+            view.columnIndexNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding columnIndexBinding = new Binding();
             columnIndexBinding.Source = display.Layout.ClipRect;
             columnIndexBinding.Path = new PropertyPath(StringDecoder2.GetString(769315614));
@@ -256,12 +256,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ColumnIndexProperty);
             BindingOperations.SetBinding(view, ColumnIndexProperty, columnIndexBinding);
-            if (view.pageBufferNineteen != null)
+            if (view.topBoundNotifier != null)
             {
-                view.pageBufferNineteen.ClearValueBinding();
+                view.topBoundNotifier.ClearValueBinding();
             }
-            view.pageBufferNineteen = new SourceBinding(view, StringDecoder.DecodeString(769315590));
-            view.pageBufferNineteen.ValueChanged += view.notifier_ValueChanged;
+            view.topBoundNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315590));
+            view.topBoundNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding topBoundBinding = new Binding();
             topBoundBinding.Source = display.Layout.DeviceRect;
             topBoundBinding.Path = new PropertyPath(StringDecoder2.GetString(769315587));
@@ -269,12 +269,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(TopBoundProperty);
             BindingOperations.SetBinding(view, TopBoundProperty, topBoundBinding);
-            if (view.pageBufferTwenty != null)
+            if (view.leftBoundNotifier != null)
             {
-                view.pageBufferTwenty.ClearValueBinding();
+                view.leftBoundNotifier.ClearValueBinding();
             }
-            view.pageBufferTwenty = new SourceBinding(view, StringDecoder.DecodeString(769315591));
-            view.pageBufferTwenty.ValueChanged += view.notifier_ValueChanged;
+            view.leftBoundNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315591));
+            view.leftBoundNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding leftBoundBinding = new Binding();
             leftBoundBinding.Source = display.Layout.DeviceRect;
             leftBoundBinding.Path = new PropertyPath(StringDecoder2.GetString(769315584));
@@ -282,12 +282,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(LeftBoundProperty);
             BindingOperations.SetBinding(view, LeftBoundProperty, leftBoundBinding);
-            if (view.pageBufferTwentyOne != null)
+            if (view.bottomBoundNotifier != null)
             {
-                view.pageBufferTwentyOne.ClearValueBinding();
+                view.bottomBoundNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyOne = new SourceBinding(view, StringDecoder.DecodeString(769315588));
-            view.pageBufferTwentyOne.ValueChanged += view.notifier_ValueChanged;
+            view.bottomBoundNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315588));
+            view.bottomBoundNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding bottomBoundBinding = new Binding();
             bottomBoundBinding.Source = display.Layout.DeviceRect;
             bottomBoundBinding.Path = new PropertyPath(StringDecoder2.GetString(769315585));
@@ -295,12 +295,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(BottomBoundProperty);
             BindingOperations.SetBinding(view, BottomBoundProperty, bottomBoundBinding);
-            if (view.pageBufferTwentyTwo != null)
+            if (view.rightBoundNotifier != null)
             {
-                view.pageBufferTwentyTwo.ClearValueBinding();
+                view.rightBoundNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyTwo = new SourceBinding(view, StringDecoder.DecodeString(769315589));
-            view.pageBufferTwentyTwo.ValueChanged += view.notifier_ValueChanged;
+            view.rightBoundNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315589));
+            view.rightBoundNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding rightBoundBinding = new Binding();
             rightBoundBinding.Source = display.Layout.DeviceRect;
             rightBoundBinding.Path = new PropertyPath(StringDecoder2.GetString(769315614));
@@ -308,12 +308,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(RightBoundProperty);
             BindingOperations.SetBinding(view, RightBoundProperty, rightBoundBinding);
-            if (view.pageBufferTwentyThree != null)
+            if (view.minRowNotifier != null)
             {
-                view.pageBufferTwentyThree.ClearValueBinding();
+                view.minRowNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyThree = new SourceBinding(view, StringDecoder.DecodeString(769315586));
-            view.pageBufferTwentyThree.ValueChanged += view.notifier_ValueChanged;
+            view.minRowNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315586));
+            view.minRowNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding minRowBinding = new Binding();
             minRowBinding.Source = display.Layout.ImageRect;
             minRowBinding.Path = new PropertyPath(StringDecoder2.GetString(769315587));
@@ -321,12 +321,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(MinRowProperty);
             BindingOperations.SetBinding(view, MinRowProperty, minRowBinding);
-            if (view.pageBufferTwentyFour != null)
+            if (view.minColumnNotifier != null)
             {
-                view.pageBufferTwentyFour.ClearValueBinding();
+                view.minColumnNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyFour = new SourceBinding(view, StringDecoder.DecodeString(769315587));
-            view.pageBufferTwentyFour.ValueChanged += view.notifier_ValueChanged;
+            view.minColumnNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315587));
+            view.minColumnNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding minColumnBinding = new Binding();
             minColumnBinding.Source = display.Layout.ImageRect;
             minColumnBinding.Path = new PropertyPath(StringDecoder2.GetString(769315584));
@@ -334,12 +334,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(MinColumnProperty);
             BindingOperations.SetBinding(view, MinColumnProperty, minColumnBinding);
-            if (view.pageBufferTwentyFive != null)
+            if (view.maxRowNotifier != null)
             {
-                view.pageBufferTwentyFive.ClearValueBinding();
+                view.maxRowNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyFive = new SourceBinding(view, StringDecoder.DecodeString(769315584));
-            view.pageBufferTwentyFive.ValueChanged += view.notifier_ValueChanged;
+            view.maxRowNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315584));
+            view.maxRowNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding maxRowBinding = new Binding();
             maxRowBinding.Source = display.Layout.ImageRect;
             maxRowBinding.Path = new PropertyPath(StringDecoder2.GetString(769315585));
@@ -347,12 +347,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(MaxRowProperty);
             BindingOperations.SetBinding(view, MaxRowProperty, maxRowBinding);
-            if (view.pageBufferTwentySix != null)
+            if (view.maxColumnNotifier != null)
             {
-                view.pageBufferTwentySix.ClearValueBinding();
+                view.maxColumnNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentySix = new SourceBinding(view, StringDecoder.DecodeString(769315585));
-            view.pageBufferTwentySix.ValueChanged += view.notifier_ValueChanged;
+            view.maxColumnNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315585));
+            view.maxColumnNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding maxColumnBinding = new Binding();
             maxColumnBinding.Source = display.Layout.ImageRect;
             maxColumnBinding.Path = new PropertyPath(StringDecoder2.GetString(769315614));
@@ -360,12 +360,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(MaxColumnProperty);
             BindingOperations.SetBinding(view, MaxColumnProperty, maxColumnBinding);
-            if (view.pageBufferTwentySeven != null)
+            if (view.resampleModeNotifier != null)
             {
-                view.pageBufferTwentySeven.ClearValueBinding();
+                view.resampleModeNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentySeven = new SourceBinding(view, StringDecoder.DecodeString(769315614));
-            view.pageBufferTwentySeven.ValueChanged += view.notifier_ValueChanged;
+            view.resampleModeNotifier = new SourceBinding(view, StringDecoder.DecodeString(769315614));
+            view.resampleModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding resampleModeBinding = new Binding();
             resampleModeBinding.Source = display.Resampling;
             resampleModeBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315615));
@@ -373,12 +373,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ResampleModeProperty);
             BindingOperations.SetBinding(view, ResampleModeProperty, resampleModeBinding);
-            if (view.pageBufferTwentyEight != null)
+            if (view.clipRectangleNotifier != null)
             {
-                view.pageBufferTwentyEight.ClearValueBinding();
+                view.clipRectangleNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyEight = new SourceBinding(view, StringDecoder2.GetString(769315615));
-            view.pageBufferTwentyEight.ValueChanged += view.notifier_ValueChanged;
+            view.clipRectangleNotifier = new SourceBinding(view, StringDecoder2.GetString(769315615));
+            view.clipRectangleNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding clipRectangleBinding = new Binding();
             clipRectangleBinding.Source = display;
             clipRectangleBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315612));
@@ -386,12 +386,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ClipRectangleProperty);
             BindingOperations.SetBinding(view, ClipRectangleProperty, clipRectangleBinding);
-            if (view.pageBufferTwentyNine != null)
+            if (view.selectedMarkIndexNotifier != null)
             {
-                view.pageBufferTwentyNine.ClearValueBinding();
+                view.selectedMarkIndexNotifier.ClearValueBinding();
             }
-            view.pageBufferTwentyNine = new SourceBinding(view, StringDecoder2.GetString(769315612));
-            view.pageBufferTwentyNine.ValueChanged += view.notifier_ValueChanged;
+            view.selectedMarkIndexNotifier = new SourceBinding(view, StringDecoder2.GetString(769315612));
+            view.selectedMarkIndexNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding selectedMarkIndexBinding = new Binding();
             selectedMarkIndexBinding.Source = display;
             selectedMarkIndexBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315613));
@@ -399,12 +399,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(SelectedMarkIndexProperty);
             BindingOperations.SetBinding(view, SelectedMarkIndexProperty, selectedMarkIndexBinding);
-            if (view.pageBufferThirty != null)
+            if (view.hoverMarkIndexNotifier != null)
             {
-                view.pageBufferThirty.ClearValueBinding();
+                view.hoverMarkIndexNotifier.ClearValueBinding();
             }
-            view.pageBufferThirty = new SourceBinding(view, StringDecoder2.GetString(769315613));
-            view.pageBufferThirty.ValueChanged += view.notifier_ValueChanged;
+            view.hoverMarkIndexNotifier = new SourceBinding(view, StringDecoder2.GetString(769315613));
+            view.hoverMarkIndexNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding hoverMarkIndexBinding = new Binding();
             hoverMarkIndexBinding.Source = display;
             hoverMarkIndexBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315610));
@@ -412,12 +412,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(HoverMarkIndexProperty);
             BindingOperations.SetBinding(view, HoverMarkIndexProperty, hoverMarkIndexBinding);
-            if (view.pageBufferThirtyOne != null)
+            if (view.activeMarkIndexNotifier != null)
             {
-                view.pageBufferThirtyOne.ClearValueBinding();
+                view.activeMarkIndexNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyOne = new SourceBinding(view, StringDecoder2.GetString(769315610));
-            view.pageBufferThirtyOne.ValueChanged += view.notifier_ValueChanged;
+            view.activeMarkIndexNotifier = new SourceBinding(view, StringDecoder2.GetString(769315610));
+            view.activeMarkIndexNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding activeMarkIndexBinding = new Binding();
             activeMarkIndexBinding.Source = display;
             activeMarkIndexBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315611));
@@ -425,12 +425,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(ActiveMarkIndexProperty);
             BindingOperations.SetBinding(view, ActiveMarkIndexProperty, activeMarkIndexBinding);
-            if (view.pageBufferThirtyTwo != null)
+            if (view.rotationStepNotifier != null)
             {
-                view.pageBufferThirtyTwo.ClearValueBinding();
+                view.rotationStepNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyTwo = new SourceBinding(view, StringDecoder2.GetString(769315611));
-            view.pageBufferThirtyTwo.ValueChanged += view.notifier_ValueChanged;
+            view.rotationStepNotifier = new SourceBinding(view, StringDecoder2.GetString(769315611));
+            view.rotationStepNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding rotationStepBinding = new Binding();
             rotationStepBinding.Source = display;
             rotationStepBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315608));
@@ -438,12 +438,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(RotationStepProperty);
             BindingOperations.SetBinding(view, RotationStepProperty, rotationStepBinding);
-            if (view.pageBufferThirtyThree != null)
+            if (view.orientationNotifier != null)
             {
-                view.pageBufferThirtyThree.ClearValueBinding();
+                view.orientationNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyThree = new SourceBinding(view, StringDecoder2.GetString(769315608));
-            view.pageBufferThirtyThree.ValueChanged += view.notifier_ValueChanged;
+            view.orientationNotifier = new SourceBinding(view, StringDecoder2.GetString(769315608));
+            view.orientationNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding orientationBinding = new Binding();
             orientationBinding.Source = display;
             orientationBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315609));
@@ -451,12 +451,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(OrientationProperty);
             BindingOperations.SetBinding(view, OrientationProperty, orientationBinding);
-            if (view.pageBufferThirtyFour != null)
+            if (view.orientationModeNotifier != null)
             {
-                view.pageBufferThirtyFour.ClearValueBinding();
+                view.orientationModeNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyFour = new SourceBinding(view, StringDecoder2.GetString(769315609));
-            view.pageBufferThirtyFour.ValueChanged += view.notifier_ValueChanged;
+            view.orientationModeNotifier = new SourceBinding(view, StringDecoder2.GetString(769315609));
+            view.orientationModeNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding orientationModeBinding = new Binding();
             orientationModeBinding.Source = display;
             orientationModeBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315606));
@@ -464,12 +464,12 @@ namespace ImageGear.Windows.Controls
 
             view.ClearValue(OrientationModeProperty);
             BindingOperations.SetBinding(view, OrientationModeProperty, orientationModeBinding);
-            if (view.pageBufferThirtyFive != null)
+            if (view.rotationNotifier != null)
             {
-                view.pageBufferThirtyFive.ClearValueBinding();
+                view.rotationNotifier.ClearValueBinding();
             }
-            view.pageBufferThirtyFive = new SourceBinding(view, StringDecoder2.GetString(769315606));
-            view.pageBufferThirtyFive.ValueChanged += view.notifier_ValueChanged;
+            view.rotationNotifier = new SourceBinding(view, StringDecoder2.GetString(769315606));
+            view.rotationNotifier.ValueChanged += view.notifier_ValueChanged;
             Binding rotationBinding = new Binding();
             rotationBinding.Source = display;
             rotationBinding.Path = new PropertyPath(StringDecoder.DecodeString(769315607));

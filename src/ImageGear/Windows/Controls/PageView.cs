@@ -107,75 +107,75 @@ namespace ImageGear.Windows.Controls
 
 		private ImGearDelegateCommand pinAlignmentCommand;
 
-		private SourceBinding pageBufferOne;
+		private SourceBinding pageNotifier;
 
-		private SourceBinding pageBufferTwo;
+		private SourceBinding artPageNotifier;
 
 		private SourceBinding pageBufferThree;
 
-		private SourceBinding pageBufferFour;
+		private SourceBinding dicomSettingsNotifier;
 
-		private SourceBinding pageBufferFive;
+		private SourceBinding orientationFallbackNotifier;
 
-		private SourceBinding pageBufferSix;
+		private SourceBinding aliasModeNotifier;
 
-		private SourceBinding pageBufferSeven;
+		private SourceBinding maxCachedPagesNotifier;
 
-		private SourceBinding pageBufferEight;
+		private SourceBinding colorAliasModeNotifier;
 
-		private SourceBinding pageBufferNine;
+		private SourceBinding fitModeNotifier;
 
-		private SourceBinding pageBufferTen;
+		private SourceBinding autoFitNotifier;
 
-		private SourceBinding pageBufferEleven;
+		private SourceBinding alignmentHModeNotifier;
 
-		private SourceBinding pageBufferTwelve;
+		private SourceBinding alignmentVModeNotifier;
 
-		private SourceBinding pageBufferThirteen;
+		private SourceBinding autoScrollNotifier;
 
-		private SourceBinding pageBufferFourteen;
+		private SourceBinding zoomFactorNotifier;
 
-		private SourceBinding pageBufferFifteen;
+		private SourceBinding currentRowNotifier;
 
-		private SourceBinding pageBufferSixteen;
+		private SourceBinding viewportColumnNotifier;
 
-		private SourceBinding pageBufferSeventeen;
+		private SourceBinding rowIndexNotifier;
 
-		private SourceBinding pageBufferEighteen;
+		private SourceBinding columnIndexNotifier;
 
-		private SourceBinding pageBufferNineteen;
+		private SourceBinding topBoundNotifier;
 
-		private SourceBinding pageBufferTwenty;
+		private SourceBinding leftBoundNotifier;
 
-		private SourceBinding pageBufferTwentyOne;
+		private SourceBinding bottomBoundNotifier;
 
-		private SourceBinding pageBufferTwentyTwo;
+		private SourceBinding rightBoundNotifier;
 
-		private SourceBinding pageBufferTwentyThree;
+		private SourceBinding minRowNotifier;
 
-		private SourceBinding pageBufferTwentyFour;
+		private SourceBinding minColumnNotifier;
 
-		private SourceBinding pageBufferTwentyFive;
+		private SourceBinding maxRowNotifier;
 
-		private SourceBinding pageBufferTwentySix;
+		private SourceBinding maxColumnNotifier;
 
-		private SourceBinding pageBufferTwentySeven;
+		private SourceBinding resampleModeNotifier;
 
-		private SourceBinding pageBufferTwentyEight;
+		private SourceBinding clipRectangleNotifier;
 
-		private SourceBinding pageBufferTwentyNine;
+		private SourceBinding selectedMarkIndexNotifier;
 
-		private SourceBinding pageBufferThirty;
+		private SourceBinding hoverMarkIndexNotifier;
 
-		private SourceBinding pageBufferThirtyOne;
+		private SourceBinding activeMarkIndexNotifier;
 
-		private SourceBinding pageBufferThirtyTwo;
+		private SourceBinding rotationStepNotifier;
 
-		private SourceBinding pageBufferThirtyThree;
+		private SourceBinding orientationNotifier;
 
-		private SourceBinding pageBufferThirtyFour;
+		private SourceBinding orientationModeNotifier;
 
-		private SourceBinding pageBufferThirtyFive;
+		private SourceBinding rotationNotifier;
 
 		private SourceBinding pageBufferThirtySix;
 
@@ -183,7 +183,7 @@ namespace ImageGear.Windows.Controls
 
 		private SourceBinding pageBufferThirtyEight;
 
-		private SourceBinding pageBufferThirtyNine;
+		private SourceBinding lookupTableNotifier;
 
 		private static readonly DependencyProperty AliasModeProperty;
 
