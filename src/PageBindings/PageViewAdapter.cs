@@ -72,12 +72,12 @@ namespace PageBindings
 			return pageView.Display.GetZoomInfo((IImGearScrollableView)pageView);
 		}
 
-		public void ResetLayout()
+		public void InvalidateCommands()
 		{
 			pageView.InvalidateCommands();
 		}
 
-		public void PopulateContextMenu(ref MenuItem menuItem)
+		public void BindCheckedToCommandParameter(ref MenuItem menuItem)
 		{
 			pageView.BindCheckedToCommandParameter(ref menuItem);
 		}
@@ -97,14 +97,14 @@ namespace PageBindings
 			return null;
 		}
 
-		public void UpdateContextMenu(ref MenuItem menuItem)
+		public void ApplyMenuState(ref MenuItem menuItem)
 		{
 			pageView.ApplyMenuState(ref menuItem);
 		}
 
-		public int GetContextMenuIndex(object value)
+		public int ParseIntParameter(object value)
 		{
-			return pageView.ConvertToZoomValue(value);
+			return pageView.ParseIntParameter(value);
 		}
 
 		public Canvas Canvas
@@ -427,14 +427,14 @@ namespace PageBindings
 			get;
 		}
 
-		public ImGearARTPage GetArtPage()
+		public ImGearARTPage GetInProgressPage()
 		{
-			return pageView.GetARTPage();
+			return pageView.GetInProgressARTPage();
 		}
 
-		public void SetPendingUpdate(bool value)
+		public void InvalidateAnnotations(bool immediate)
 		{
-			pageView.InvalidateAnnotations(value);
+			pageView.InvalidateAnnotations(immediate);
 		}
 
 		public ImGearRectangle ClientRectangle

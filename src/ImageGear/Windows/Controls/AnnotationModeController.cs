@@ -9,7 +9,7 @@ namespace ImageGear.Windows.Controls
     /// <summary>
     /// Creates, selects and moves marks with the mouse for a <see cref="PageView"/>, through its <see cref="IArtContext"/>.
     /// Pointer positions are device coordinates on the view's canvas; marks keep image coordinates.
-    /// A mark being created lives on the in-progress ART page (<see cref="IArtContext.GetArtPage"/>) and moves to
+    /// A mark being created lives on the in-progress ART page (<see cref="IArtContext.GetInProgressPage"/>) and moves to
     /// the display's ART page when it is finished.
     /// </summary>
     internal class AnnotationModeController
@@ -57,16 +57,16 @@ namespace ImageGear.Windows.Controls
         }
 
         /// <summary>Shift held: a click on a mark toggles it in the selection instead of selecting it alone.</summary>
-        internal void OnToggleInProgress(bool inProgress) { shiftHeld = inProgress; }
+        internal void SetShiftHeld(bool held) { shiftHeld = held; }
 
         /// <summary>Ctrl held: dragging with SelectMark pans the view instead of moving marks.</summary>
-        internal void OnToggleInHandPan(bool handPan) { ctrlHeld = handPan; }
+        internal void SetCtrlHeld(bool held) { ctrlHeld = held; }
 
         /// <summary>
         /// Pointer pressed at a device point: starts or continues a mark, or selects marks, or starts a pan.
         /// Edit mode does all; Run mode only pans; View mode does nothing.
         /// </summary>
-        internal void CopyFrom_PointerDown(double x, double y)
+        internal void OnPointerDown(double x, double y)
         {
             if (mode == ImGearAnnotationMode.View || ArtPage == null)
                 return;
@@ -103,7 +103,7 @@ namespace ImageGear.Windows.Controls
         }
 
         /// <summary>Pointer moved: grows the mark in progress, moves the selected marks or pans.</summary>
-        internal void CopyFrom_PointerMove(double x, double y)
+        internal void OnPointerMove(double x, double y)
         {
             if (context.Display == null)
                 return;
@@ -130,18 +130,18 @@ namespace ImageGear.Windows.Controls
                 }
                 else
                     ShowPoly(p);
-                context.SetPendingUpdate(true);
+                context.InvalidateAnnotations(true);
             }
         }
 
         /// <summary>Pointer released: finishes drag, click and freehand marks and ends moving or panning.</summary>
-        internal void CopyFrom_PointerUp(double x, double y)
+        internal void OnPointerUp(double x, double y)
         {
             if (!pressed)
                 return;
             if (creating != null && gesture != Gesture.Poly && context.Display != null)
             {
-                CopyFrom_PointerMove(x, y);
+                OnPointerMove(x, y);
                 FinishCreation();
             }
             pressed = false;
@@ -216,7 +216,7 @@ namespace ImageGear.Windows.Controls
             creating = mark;
             creatingTool = tool;
             lastPressTick = Environment.TickCount;
-            ImGearARTPage inProgress = context.GetArtPage();
+            ImGearARTPage inProgress = context.GetInProgressPage();
             if (inProgress != null)
             {
                 inProgress.RemoveMarks();
@@ -227,7 +227,7 @@ namespace ImageGear.Windows.Controls
                 polyPoints.Add(p);
                 ShowPoly(p);
             }
-            context.SetPendingUpdate(true);
+            context.InvalidateAnnotations(true);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace ImageGear.Windows.Controls
             else
                 polyPoints.Add(p);
             ShowPoly(p);
-            context.SetPendingUpdate(true);
+            context.InvalidateAnnotations(true);
             if (protractor && polyPoints.Count == 3)
                 FinishCreation();
         }
@@ -335,11 +335,11 @@ namespace ImageGear.Windows.Controls
         {
             creating = null;
             polyPoints.Clear();
-            ImGearARTPage inProgress = context.GetArtPage();
+            ImGearARTPage inProgress = context.GetInProgressPage();
             if (inProgress != null && inProgress.MarkCount > 0)
             {
                 inProgress.RemoveMarks();
-                context.SetPendingUpdate(true);
+                context.InvalidateAnnotations(true);
             }
         }
 
@@ -425,7 +425,7 @@ namespace ImageGear.Windows.Controls
                 for (int i = 0; i < page.MarkCount; i++)
                     page.MarkSelect(i, i == hit);
             }
-            context.ResetLayout();
+            context.InvalidateCommands();
             if (hit >= 0 && page.MarkGet(hit).Selected)
             {
                 movingMarks = true;

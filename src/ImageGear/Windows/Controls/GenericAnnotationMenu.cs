@@ -42,19 +42,19 @@ namespace ImageGear.Windows.Controls
         /// checked state: the view's own for view commands, and for mark commands whether its parameter is the mark's value.
         /// </summary>
         /// <param name="item">A MenuItem or Separator; anything else is returned as it is.</param>
-        internal object preparingContextMenuItem(object item)
+        internal object PrepareContextMenuItem(object item)
         {
             object cloned = context.BuildContextMenuItem(item);
             MenuItem menuItem = cloned as MenuItem;
             if (menuItem == null)
                 return cloned ?? item;
 
-            context.UpdateContextMenu(ref menuItem);
+            context.ApplyMenuState(ref menuItem);
             ShowCheckedState(ref menuItem);
             if (menuItem.ItemsSource == null)
                 foreach (object child in ((MenuItem)item).Items)
                     if (child is MenuItem || child is Separator)
-                        menuItem.Items.Add(preparingContextMenuItem(child));
+                        menuItem.Items.Add(PrepareContextMenuItem(child));
             return menuItem;
         }
 
@@ -72,10 +72,10 @@ namespace ImageGear.Windows.Controls
                 return;
 
             if (value is int)
-                menuItem.IsChecked = menuItem.CommandParameter != null && context.GetContextMenuIndex(menuItem.CommandParameter) == (int)value;
+                menuItem.IsChecked = menuItem.CommandParameter != null && context.ParseIntParameter(menuItem.CommandParameter) == (int)value;
             else if (value is bool && menuItem.CommandParameter == null)
             {
-                context.PopulateContextMenu(ref menuItem);
+                context.BindCheckedToCommandParameter(ref menuItem);
                 menuItem.IsCheckable = true;
                 menuItem.IsChecked = (bool)value;
             }
@@ -90,7 +90,7 @@ namespace ImageGear.Windows.Controls
         /// <summary>
         /// Gets the mark the context menu was opened for, or null when it was opened for the selected marks.
         /// </summary>
-        internal ImGearARTMark getMark()
+        internal ImGearARTMark GetMark()
         {
             return mark;
         }
@@ -143,7 +143,7 @@ namespace ImageGear.Windows.Controls
         /// </summary>
         internal void CutSelectedMarks()
         {
-            EndEditing();
+            CopySelectedMarks();
             DeleteMark();
         }
 
@@ -151,7 +151,7 @@ namespace ImageGear.Windows.Controls
         /// Copies the target marks (MarkCopyCommand): keeps clones of them for the paste within the control and,
         /// when the text clipboard is enabled, puts a text form of them on the system clipboard.
         /// </summary>
-        internal void EndEditing()
+        internal void CopySelectedMarks()
         {
             List<ImGearARTMark> targets = TargetMarks(Page);
             if (targets.Count == 0)
@@ -165,7 +165,7 @@ namespace ImageGear.Windows.Controls
             }
             if (context.IsTextClipboardEnabled())
                 SetClipboardText(text.ToString());
-            context.ResetLayout();
+            context.InvalidateCommands();
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace ImageGear.Windows.Controls
                 int index = page.AddMark(copied.Clone(), ImGearARTCoordinatesType.IMAGE_COORD);
                 page.MarkSelect(index, true);
             }
-            context.ResetLayout();
+            context.InvalidateCommands();
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace ImageGear.Windows.Controls
             ImGearARTPage page = Page;
             foreach (ImGearARTMark target in TargetMarks(page))
                 page.MarkRemove(page.MarkIndexOf(target));
-            context.ResetLayout();
+            context.InvalidateCommands();
         }
 
         /// <summary>

@@ -16,11 +16,11 @@ namespace ImageGear.Windows.Controls
         ImGearPage Page { get; set; }
         ImGearPresentationPageDisplay Display { get; set; }
         ImGearZoomInfo GetZoomInfo();
-        void ResetLayout();
-        void PopulateContextMenu(ref MenuItem menuItem);
+        void InvalidateCommands();
+        void BindCheckedToCommandParameter(ref MenuItem menuItem);
         object BuildContextMenuItem(object item);
-        void UpdateContextMenu(ref MenuItem menuItem);
-        int GetContextMenuIndex(object value);
+        void ApplyMenuState(ref MenuItem menuItem);
+        int ParseIntParameter(object value);
         Canvas Canvas { get; }
         double ViewWidth { get; }
         double ViewHeight { get; }
@@ -58,8 +58,8 @@ namespace ImageGear.Windows.Controls
         ImGearARTProtractor CloneProtractorTemplate();
         ImGearARTMarkType MarkType { get; set; }
         string Label { get; }
-        ImGearARTPage GetArtPage();
-        void SetPendingUpdate(bool value);
+        ImGearARTPage GetInProgressPage();
+        void InvalidateAnnotations(bool immediate);
         System.Windows.Media.Color GetCreatorColor();
         ICommand ZoomCommand { get; }
         ICommand SetFitModeCommand { get; }

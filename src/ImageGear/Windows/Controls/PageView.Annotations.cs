@@ -13,7 +13,7 @@ namespace ImageGear.Windows.Controls
         /// </summary>
         internal  void         InvalidateAnnotations(bool   immediate)
         {
-            if    ((null == presentationDisplay))
+            if    ((null == inProgressDisplay))
                 return;
             isPanning = true;
             if    ((!(immediate)))

@@ -41,17 +41,17 @@ public partial class PageView
   {
     if (Display.ARTPage != null)
     {
-      (Display.ARTPage as ImGearARTPage).MarkChanged -= PageView_MarkChanged;
-      (Display.ARTPage as ImGearARTPage).MarkAdded -= PageView_MarkAdded;
-      (Display.ARTPage as ImGearARTPage).MarkRemoved -= PageView_MarkRemoved;
-      (Display.ARTPage as ImGearARTPage).MarkZOrderChanged -= PageView_MarkZOrderChanged;
-      (Display.ARTPage as ImGearARTPage).MarkSelectionChanged -= PageView_MarkSelectionChanged;
+      (Display.ARTPage as ImGearARTPage).MarkChanged -= ARTPage_MarkChanged;
+      (Display.ARTPage as ImGearARTPage).MarkAdded -= ARTPage_MarkAdded;
+      (Display.ARTPage as ImGearARTPage).MarkRemoved -= ARTPage_MarkRemoved;
+      (Display.ARTPage as ImGearARTPage).MarkZOrderChanged -= ARTPage_MarkZOrderChanged;
+      (Display.ARTPage as ImGearARTPage).MarkSelectionChanged -= ARTPage_MarkSelectionChanged;
 
-      (Display.ARTPage as ImGearARTPage).MarkChanged += PageView_MarkChanged;
-      (Display.ARTPage as ImGearARTPage).MarkAdded += PageView_MarkAdded;
-      (Display.ARTPage as ImGearARTPage).MarkRemoved += PageView_MarkRemoved;
-      (Display.ARTPage as ImGearARTPage).MarkZOrderChanged += PageView_MarkZOrderChanged;
-      (Display.ARTPage as ImGearARTPage).MarkSelectionChanged += PageView_MarkSelectionChanged;
+      (Display.ARTPage as ImGearARTPage).MarkChanged += ARTPage_MarkChanged;
+      (Display.ARTPage as ImGearARTPage).MarkAdded += ARTPage_MarkAdded;
+      (Display.ARTPage as ImGearARTPage).MarkRemoved += ARTPage_MarkRemoved;
+      (Display.ARTPage as ImGearARTPage).MarkZOrderChanged += ARTPage_MarkZOrderChanged;
+      (Display.ARTPage as ImGearARTPage).MarkSelectionChanged += ARTPage_MarkSelectionChanged;
     }
   }
 
@@ -114,28 +114,28 @@ public partial class PageView
     UpdateIfAutomatic();
   }
 
-  void PageView_MarkSelectionChanged(object sender, ImGearARTMarkEventArgs e)
+  void ARTPage_MarkSelectionChanged(object sender, ImGearARTMarkEventArgs e)
   {
     OnMarkSelectionChanged(e);
   }
 
-  void PageView_MarkZOrderChanged(object sender, ImGearARTMarkEventArgs e)
+  void ARTPage_MarkZOrderChanged(object sender, ImGearARTMarkEventArgs e)
   {
     OnMarkZOrderChanged(e);
   }
 
-  void PageView_MarkRemoved(object sender, ImGearARTMarkEventArgs e)
+  void ARTPage_MarkRemoved(object sender, ImGearARTMarkEventArgs e)
   {
     OnRequerySuggested(EventArgs.Empty);
     OnMarkRemoved(e);
   }
 
-  void PageView_MarkChanged(object sender, ImGearARTMarkEventArgs e)
+  void ARTPage_MarkChanged(object sender, ImGearARTMarkEventArgs e)
   {
     OnMarkChanged(e);
   }
 
-  void PageView_MarkAdded(object sender, ImGearARTMarkEventArgs e)
+  void ARTPage_MarkAdded(object sender, ImGearARTMarkEventArgs e)
   {
     OnRequerySuggested(EventArgs.Empty);
     OnMarkAdded(e);
@@ -225,7 +225,7 @@ public partial class PageView
 
   #region Zoom
 
-  internal int ConvertToZoomValue(object parameter)
+  internal int ParseIntParameter(object parameter)
   {
     int value = 1;
     if (parameter is int)
@@ -252,7 +252,7 @@ public partial class PageView
   /// 0 - disables the command</param>
   private void ApplyZoom( object parameter )
   {
-    int zoom = ConvertToZoomValue(parameter);
+    int zoom = ParseIntParameter(parameter);
 
     if (zoom > 0)
     {
@@ -591,11 +591,11 @@ public partial class PageView
   {
     if (AnnotationsAreAvailable())
     {
-      ResetMarkTool();
+      CutSelectedMarks();
     }
   }
 
-  private void ResetMarkTool()
+  private void CutSelectedMarks()
   {
     if (activeAnnotation != null)
       activeAnnotation.CutSelectedMarks();
@@ -631,23 +631,23 @@ public partial class PageView
   }
   #endregion CutMark
 
-  #region EndMarkEditing
+  #region CopyMarks
 
-  private void EndMarkEditing(object parameter)
+  private void CopyMarks(object parameter)
   {
     if (AnnotationsAreAvailable())
     {
-      DisposeMarkTool();
+      CopySelectedMarks();
     }
   }
 
-  private void DisposeMarkTool()
+  private void CopySelectedMarks()
   {
     if (activeAnnotation != null)
-      activeAnnotation.EndEditing();
+      activeAnnotation.CopySelectedMarks();
   }
 
-  bool HasDisplay(object parameter)
+  bool CanCopyMarks(object parameter)
   {
     if (Display == null)
       return false;
@@ -658,6 +658,6 @@ public partial class PageView
     return true;
   }
 
-  #endregion EndMarkEditing
+  #endregion CopyMarks
 }
 }

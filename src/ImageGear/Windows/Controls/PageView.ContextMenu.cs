@@ -15,7 +15,7 @@ namespace ImageGear.Windows.Controls {
     public partial class PageView : Control, IImGearCommandManager, IImGearScrollableView {
         #region Public methods
         private void ExecuteSetMarkEndLength(object parameter) {
-            int index = ConvertToZoomValue(parameter);
+            int index = ParseIntParameter(parameter);
             if (index < 0)
                 return;
             if (AnnotationsAreAvailable())
@@ -114,62 +114,62 @@ namespace ImageGear.Windows.Controls {
                 case ImGearARTMarkType.ImGearARTMarkCurve:
                     activeAnnotation = new CurveAnnotation((IArtContext)artContext, (ImGearARTCurve)mark);
                     for (int i = 0; i < menu.AnnotationItems.Curve.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Curve[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Curve[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolyline:
                     activeAnnotation = new PolylineAnnotation((IArtContext)artContext, (ImGearARTPolyline)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polyline.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polyline[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Polyline[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkRuler:
                     activeAnnotation = new RulerAnnotation((IArtContext)artContext, (ImGearARTRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ruler.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ruler[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Ruler[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkEllipse:
                     activeAnnotation = new EllipseAnnotation((IArtContext)artContext, (ImGearARTEllipse)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ellipse.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Ellipse[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Ellipse[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkRectangle:
                     activeAnnotation = new RectangleAnnotation((IArtContext)artContext, (ImGearARTRectangle)mark);
                     for (int i = 0; i < menu.AnnotationItems.Rectangle.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Rectangle[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Rectangle[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolygon:
                     activeAnnotation = new PolygonAnnotation((IArtContext)artContext, (ImGearARTPolygon)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polygon.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Polygon[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Polygon[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkLine:
                     activeAnnotation = new LineAnnotation((IArtContext)artContext, (ImGearARTLine)mark);
                     for (int i = 0; i < menu.AnnotationItems.Line.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Line[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Line[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkText:
                     activeAnnotation = new TextAnnotation((IArtContext)artContext, (ImGearARTText)mark);
                     for (int i = 0; i < menu.AnnotationItems.Text.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Text[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Text[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPoint:
                     activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
                     for (int i = 0; i < menu.AnnotationItems.Point.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Point[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Point[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkImage:
                     activeAnnotation = new ImageAnnotation((IArtContext)artContext, (ImGearARTImage)mark);
                     for (int i = 0; i < menu.AnnotationItems.Image.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Image[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Image[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolyRuler:
                     activeAnnotation = new PolyRulerAnnotation((IArtContext)artContext, (ImGearARTPolyRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.PolyRuler.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.PolyRuler[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.PolyRuler[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkProtractor:
                     activeAnnotation = new ProtractorAnnotation((IArtContext)artContext, (ImGearARTProtractor)mark);
                     for (int i = 0; i < menu.AnnotationItems.Protractor.Count; i++)
-                        contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Protractor[i]));
+                        contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Protractor[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkCustom:
                     activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
@@ -178,14 +178,14 @@ namespace ImageGear.Windows.Controls {
                         ImGearCustomMarkMenuItemCollection items = null;
                         if (menu.AnnotationItems.Custom.TryGetValue(mark.GetType().Name, out items))
                             for (int i = 0; i < items.Count; i++)
-                                contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(items[i]));
+                                contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(items[i]));
                     }
                     break;
             }
             if (activeAnnotation == null)
                 activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext);
             for (int i = 0; i < menu.AnnotationItems.Common.Count; i++)
-                contextMenu.Items.Add(activeAnnotation.preparingContextMenuItem(menu.AnnotationItems.Common[i]));
+                contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Common[i]));
         }
         #endregion
 
@@ -196,7 +196,7 @@ namespace ImageGear.Windows.Controls {
         public ImGearARTMark ContextMenuMark {
             get {
                 if (activeAnnotation != null)
-                    return activeAnnotation.getMark();
+                    return activeAnnotation.GetMark();
 
                 return null;
             }

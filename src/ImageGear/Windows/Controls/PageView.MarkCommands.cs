@@ -22,7 +22,7 @@ namespace ImageGear.Windows.Controls
 			{
 				if (copyMarkCommand == null)
 				{
-					copyMarkCommand = new ImGearDelegateCommand(new Action<object>(EndMarkEditing), new ImGearFunc<object, bool>(HasDisplay), this);
+					copyMarkCommand = new ImGearDelegateCommand(new Action<object>(CopyMarks), new ImGearFunc<object, bool>(CanCopyMarks), this);
 				}
 				return copyMarkCommand;
 			}
@@ -204,7 +204,7 @@ namespace ImageGear.Windows.Controls
 
 		private void ExecuteSetThickness(object arg)
 		{
-			int newThickness = ConvertToZoomValue(arg);
+			int newThickness = ParseIntParameter(arg);
 
 			if (newThickness >= 0)
 			{
@@ -378,7 +378,7 @@ namespace ImageGear.Windows.Controls
 
 		private void ExecuteSetPrecision(object arg)
 		{
-			int newPrecision = ConvertToZoomValue(arg);
+			int newPrecision = ParseIntParameter(arg);
 
 			if (newPrecision >= 0)
 			{
@@ -551,7 +551,7 @@ namespace ImageGear.Windows.Controls
 
 		private void ExecuteSetStartLength(object arg)
 		{
-			int newStartHeadLength = ConvertToZoomValue(arg);
+			int newStartHeadLength = ParseIntParameter(arg);
 			if (newStartHeadLength >= 0)
 			{
 				if (AnnotationsAreAvailable())

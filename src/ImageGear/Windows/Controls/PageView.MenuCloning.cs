@@ -227,7 +227,7 @@ namespace ImageGear.Windows.Controls
 			}
 			else if (mi.Command == ZoomCommand)
 			{
-				int zoomPerCent = ConvertToZoomValue(mi.CommandParameter);
+				int zoomPerCent = ParseIntParameter(mi.CommandParameter);
 				if (zoomPerCent > 0)
 				{
 					ImGearZoomInfo info = Display.GetZoomInfo(this);
@@ -270,7 +270,7 @@ namespace ImageGear.Windows.Controls
 
 		public bool AnnotationsAreAvailable()
 		{
-			if (hasPendingRefresh == false)
+			if (annotationServicesChecked == false)
 			{
 				try
 				{
@@ -281,7 +281,7 @@ namespace ImageGear.Windows.Controls
 				{
 					annotationsReady = false;
 				}
-				hasPendingRefresh = true;
+				annotationServicesChecked = true;
 			}
 			if (annotationsReady && activeAnnotation == null)
 				activeAnnotation = new GenericAnnotationMenu(artContext);
@@ -293,8 +293,8 @@ namespace ImageGear.Windows.Controls
 		{
 			artContext = new PageViewAdapter(this);
 			annotationModeController = new AnnotationModeController(artContext);
-			presentationDisplay = new ImGearPresentationPageDisplay();
-			presentationDisplay.ARTPage = new ImGearARTPage();
+			inProgressDisplay = new ImGearPresentationPageDisplay();
+			inProgressDisplay.ARTPage = new ImGearARTPage();
 		}
 		
 		#endregion

@@ -73,7 +73,7 @@ namespace ImageGear.Windows.Controls
             if (IsAnnotationTool(MouseTool))
             {
                 if (AnnotationsAreAvailable())
-                    ForwardZoomOffset(point.X, point.Y);
+                    ForwardPointerDown(point.X, point.Y);
                 return;
             }
             if (MouseTool == ImGearMouseTool.None || (MouseTool != ImGearMouseTool.Magnifier && !IsInInteractionArea(point)))
@@ -101,15 +101,15 @@ namespace ImageGear.Windows.Controls
                     break;
                 case ImGearMouseTool.Magnifier:
                     // One magnifier view, made at the first press; its display takes the current page and ART page at each press.
-                    if (parentView == null)
-                        parentView = new PageView { IsHitTestVisible = false, Display = new ImGearPresentationPageDisplay() };
-                    parentView.Width = MouseToolSettings.Magnifier.Width;
-                    parentView.Height = MouseToolSettings.Magnifier.Height;
-                    parentView.Display.Page = Display.Page;
-                    parentView.Display.ARTPage = Display.ARTPage;
-                    CopyDisplaySettings(Display, parentView.Display);
-                    parentView.Loaded += pageView_Loaded;
-                    Canvas.Children.Add(parentView);
+                    if (magnifierView == null)
+                        magnifierView = new PageView { IsHitTestVisible = false, Display = new ImGearPresentationPageDisplay() };
+                    magnifierView.Width = MouseToolSettings.Magnifier.Width;
+                    magnifierView.Height = MouseToolSettings.Magnifier.Height;
+                    magnifierView.Display.Page = Display.Page;
+                    magnifierView.Display.ARTPage = Display.ARTPage;
+                    CopyDisplaySettings(Display, magnifierView.Display);
+                    magnifierView.Loaded += MagnifierView_Loaded;
+                    Canvas.Children.Add(magnifierView);
                     break;
             }
             isCapturing = true;
@@ -125,7 +125,7 @@ namespace ImageGear.Windows.Controls
             if (IsAnnotationTool(MouseTool))
             {
                 if (AnnotationsAreAvailable())
-                    ForwardPanOffset(point.X, point.Y);
+                    ForwardPointerMove(point.X, point.Y);
                 return;
             }
             if (!isCapturing)
@@ -142,7 +142,7 @@ namespace ImageGear.Windows.Controls
                     PlaceBand(SelectionBand(), point);
                     break;
                 case ImGearMouseTool.Magnifier:
-                    if (parentView != null && parentView.IsLoaded)
+                    if (magnifierView != null && magnifierView.IsLoaded)
                         UpdateMagnifierView();
                     break;
             }
@@ -161,7 +161,7 @@ namespace ImageGear.Windows.Controls
             if (IsAnnotationTool(MouseTool))
             {
                 if (AnnotationsAreAvailable())
-                    ForwardRotationOffset(point.X, point.Y);
+                    ForwardPointerUp(point.X, point.Y);
                 return;
             }
             if (!isCapturing)
@@ -196,7 +196,7 @@ namespace ImageGear.Windows.Controls
             if (annotationModeController != null)
             {
                 Point point = e.GetPosition(Canvas);
-                annotationModeController.CopyFrom_PointerUp(point.X, point.Y);
+                annotationModeController.OnPointerUp(point.X, point.Y);
             }
         }
 
@@ -206,9 +206,9 @@ namespace ImageGear.Windows.Controls
             if (MouseTool == ImGearMouseTool.SelectMark && AnnotationsAreAvailable())
             {
                 if (e.Key == Key.LeftShift || e.Key == Key.RightShift)
-                    SetHorizontalHandPan(true);
+                    SetShiftHeld(true);
                 if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
-                    SetVerticalHandPan(true);
+                    SetCtrlHeld(true);
             }
         }
 
@@ -223,10 +223,10 @@ namespace ImageGear.Windows.Controls
                 return;
             Canvas.Children.Remove(MouseToolSettings.Select.SelectionVisual);
             Canvas.Children.Remove(MouseToolSettings.RectangleZoom.SelectionVisual);
-            if (parentView != null)
+            if (magnifierView != null)
             {
-                parentView.Loaded -= pageView_Loaded;
-                Canvas.Children.Remove(parentView);
+                magnifierView.Loaded -= MagnifierView_Loaded;
+                Canvas.Children.Remove(magnifierView);
             }
         }
 
@@ -278,13 +278,13 @@ namespace ImageGear.Windows.Controls
         private void UpdateMagnifierView()
         {
             double width = MouseToolSettings.Magnifier.Width, height = MouseToolSettings.Magnifier.Height;
-            Canvas.SetLeft(parentView, lastMousePosition.X - width / 2);
-            Canvas.SetTop(parentView, lastMousePosition.Y - height / 2);
+            Canvas.SetLeft(magnifierView, lastMousePosition.X - width / 2);
+            Canvas.SetTop(magnifierView, lastMousePosition.Y - height / 2);
             ImGearDoublePoint[] imagePoint = new ImGearDoublePoint[] { new ImGearDoublePoint(lastMousePosition.X, lastMousePosition.Y) };
             Display.ConvertCoordinates(this, ImGearCoordConvModes.DEVICE_TO_IMAGE, imagePoint);
-            ImGearZoomInfo zoom = parentView.Display.GetZoomInfo(parentView);
-            parentView.Display.HandleScroll(parentView, ImGearScrollBarType.Horizontal, (int)(imagePoint[0].X * zoom.Horizontal.Value - width / 2));
-            parentView.Display.HandleScroll(parentView, ImGearScrollBarType.Vertical, (int)(imagePoint[0].Y * zoom.Vertical.Value - height / 2));
+            ImGearZoomInfo zoom = magnifierView.Display.GetZoomInfo(magnifierView);
+            magnifierView.Display.HandleScroll(magnifierView, ImGearScrollBarType.Horizontal, (int)(imagePoint[0].X * zoom.Horizontal.Value - width / 2));
+            magnifierView.Display.HandleScroll(magnifierView, ImGearScrollBarType.Vertical, (int)(imagePoint[0].Y * zoom.Vertical.Value - height / 2));
         }
     }
 }

@@ -102,7 +102,7 @@ namespace ImageGear.Windows.Controls
             return new ImGearRectangle(startLeft, startTop, width, height);
         }
 
-        private void pageView_Loaded(object sender, RoutedEventArgs e)
+        private void MagnifierView_Loaded(object sender, RoutedEventArgs e)
         {
             CaptureMouse();
 
@@ -110,27 +110,27 @@ namespace ImageGear.Windows.Controls
             ImGearZoomInfo zoomInfo = Display.GetZoomInfo(this);
             double zoomFactor = MouseToolSettings.Magnifier.Zoom * zoomInfo.Horizontal.Value;
             double zoomFactorY = MouseToolSettings.Magnifier.Zoom * zoomInfo.Vertical.Value;
-            parentView.Display.UpdateZoomFrom(new ImGearZoomInfo(zoomFactor, zoomFactorY, true, true));
-            parentView.Update(true);
+            magnifierView.Display.UpdateZoomFrom(new ImGearZoomInfo(zoomFactor, zoomFactorY, true, true));
+            magnifierView.Update(true);
 
             UpdateMagnifierView();
 
-            Panel.SetZIndex(parentView, 1);
+            Panel.SetZIndex(magnifierView, 1);
         }
 
-        private void ForwardPanOffset(double x, double y)
+        private void ForwardPointerMove(double x, double y)
         {
-            annotationModeController.CopyFrom_PointerMove(x, y);
+            annotationModeController.OnPointerMove(x, y);
         }
 
-        private void ForwardZoomOffset(double x, double y)
+        private void ForwardPointerDown(double x, double y)
         {
-            annotationModeController.CopyFrom_PointerDown(x, y);
+            annotationModeController.OnPointerDown(x, y);
         }
 
-        private void ForwardRotationOffset(double x, double y)
+        private void ForwardPointerUp(double x, double y)
         {
-            annotationModeController.CopyFrom_PointerUp(x, y);
+            annotationModeController.OnPointerUp(x, y);
         }
 
         private void ReleaseCapture()
@@ -158,7 +158,7 @@ namespace ImageGear.Windows.Controls
             ImGearScrollInfo scrollInfo = new ImGearScrollInfo();
             scrollInfo.Horizontal.Mode = ImGearScrollBarModes.HIDE;
             scrollInfo.Vertical.Mode = ImGearScrollBarModes.HIDE;
-            toPageDisplay.UpdateScrollFrom(parentView, scrollInfo);
+            toPageDisplay.UpdateScrollFrom(magnifierView, scrollInfo);
             toPageDisplay.AntiAliasing.Method = fromPageDisplay.AntiAliasing.Method;
             toPageDisplay.AntiAliasing.Threshold = fromPageDisplay.AntiAliasing.Threshold;
             toPageDisplay.ColorAntiAliasing.Method = fromPageDisplay.ColorAntiAliasing.Method;
@@ -316,40 +316,40 @@ namespace ImageGear.Windows.Controls
             set { SetValue(IsMouseWheelScrollEnabledProperty, value); }
         }
 
-        private void SetHorizontalHandPan(bool inProgress)
+        private void SetShiftHeld(bool held)
         {
-            annotationModeController.OnToggleInProgress(inProgress);
+            annotationModeController.SetShiftHeld(held);
         }
 
-        private void SetVerticalHandPan(bool handPan)
+        private void SetCtrlHeld(bool held)
         {
-            annotationModeController.OnToggleInHandPan(handPan);
+            annotationModeController.SetCtrlHeld(held);
         }
 
         private void PageView_LostFocus(object sender, RoutedEventArgs e)
         {
             if (MouseTool == ImGearMouseTool.SelectMark && AnnotationsAreAvailable() ==  true)
             {
-                SetHorizontalHandPan(false);
-                SetVerticalHandPan(false);
+                SetShiftHeld(false);
+                SetCtrlHeld(false);
             }
         }
 
         /// <summary>
         /// Handles key up events.
         /// </summary>
-        private void ImGearPageView_KeyUp(object sender, KeyEventArgs e)
+        private void PageView_KeyUp(object sender, KeyEventArgs e)
         {
             if (MouseTool == ImGearMouseTool.SelectMark && AnnotationsAreAvailable() == true)
             {
                 if (e.Key == Key.LeftShift||e.Key == Key.RightShift)//shift
                 {
-                    SetHorizontalHandPan(false);
+                    SetShiftHeld(false);
                 }
 
                 if (e.Key == Key.LeftCtrl||e.Key == Key.RightCtrl)//ctrl
                 {
-                    SetVerticalHandPan(false);
+                    SetCtrlHeld(false);
                 }
             }
         }
@@ -451,11 +451,11 @@ namespace ImageGear.Windows.Controls
             }
         }
 
-        internal ImGearARTPage GetARTPage()
+        internal ImGearARTPage GetInProgressARTPage()
         {
-            if (presentationDisplay == null || presentationDisplay.InternalUseOnly() == null)
+            if (inProgressDisplay == null || inProgressDisplay.InternalUseOnly() == null)
                 return null;
-            return (presentationDisplay.InternalUseOnly() as ImGearPageDisplay).ARTPage as ImGearARTPage;
+            return (inProgressDisplay.InternalUseOnly() as ImGearPageDisplay).ARTPage as ImGearARTPage;
         }
 
         /// <summary>
@@ -468,19 +468,19 @@ namespace ImageGear.Windows.Controls
                 if (AnnotationsAreAvailable() == false)
                     return null;
 
-                if (this.GetARTPage() != null)
-                    return GetARTPage().MarkGet(0);
+                if (this.GetInProgressARTPage() != null)
+                    return GetInProgressARTPage().MarkGet(0);
                 return null;
             }
             set
             {
                 if (AnnotationsAreAvailable() == true)
                 {
-                    if (this.GetARTPage() != null)
+                    if (this.GetInProgressARTPage() != null)
                     {
-                        GetARTPage().RemoveMarks();
+                        GetInProgressARTPage().RemoveMarks();
                         if (value != null)
-                            GetARTPage().AddMark(value, ImGearARTCoordinatesType.IMAGE_COORD);
+                            GetInProgressARTPage().AddMark(value, ImGearARTCoordinatesType.IMAGE_COORD);
                         InvalidateAnnotations(true);
                     }
                 }

@@ -27,7 +27,7 @@ namespace ImageGear.Windows.Controls
             AllowDrop = true;
             Drop += PageView_Drop;
             LostFocus += PageView_LostFocus;
-            KeyUp += ImGearPageView_KeyUp;
+            KeyUp += PageView_KeyUp;
             MouseEnter += PageView_MouseEnter;
         }
 
@@ -99,7 +99,7 @@ namespace ImageGear.Windows.Controls
             ApplyAnnotationSettings(ref settings);
             Display.DrawAnnotations(Canvas, this, AnnotationScaleSettings, settings, AreAnnotationsHidden ? null : Display.ARTPage);
             if (InProgressMarkCanvasPart != null)
-                Display.DrawAnnotations(InProgressMarkCanvasPart, this, AnnotationScaleSettings, settings, AreAnnotationsHidden ? null : GetARTPage());
+                Display.DrawAnnotations(InProgressMarkCanvasPart, this, AnnotationScaleSettings, settings, AreAnnotationsHidden ? null : GetInProgressARTPage());
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace ImageGear.Windows.Controls
 
 		private bool annotationsPending;
 
-		private ImGearPresentationPageDisplay presentationDisplay;
+		private ImGearPresentationPageDisplay inProgressDisplay;
 
 		private bool isPanning;
 
@@ -41,7 +41,7 @@ namespace ImageGear.Windows.Controls
 
 		private bool annotationsReady;
 
-		private bool hasPendingRefresh;
+		private bool annotationServicesChecked;
 
 		private bool annotationsProbed;
 
@@ -49,7 +49,7 @@ namespace ImageGear.Windows.Controls
 
 		private Point lastMousePosition;
 
-		private PageView parentView;
+		private PageView magnifierView;
 
 		private ContextMenu contextMenu;
 
