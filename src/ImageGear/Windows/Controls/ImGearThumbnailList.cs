@@ -187,9 +187,9 @@ namespace ImageGear.Windows.Controls
 
         public static readonly DependencyProperty CacheItemContainersProperty =
             DependencyProperty.Register("CacheItemContainers", typeof(bool),
-            typeof(ImGearThumbnailList), new PropertyMetadata(true,new PropertyChangedCallback(CacheItemCotainers)));
+            typeof(ImGearThumbnailList), new PropertyMetadata(true,new PropertyChangedCallback(OnCacheItemContainersChanged)));
 
-        private static void CacheItemCotainers(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        private static void OnCacheItemContainersChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             if (!(bool)e.NewValue)
             {
@@ -290,14 +290,14 @@ namespace ImageGear.Windows.Controls
             SelectedPageDisplay = new ImGearPresentationPageDisplay(page, artPage);
             if (artPageNotifier != null)
             {
-                artPageNotifier.ValueChanged -= new EventHandler(m_NotifierARTPage_ValueChanged);
+                artPageNotifier.ValueChanged -= new EventHandler(ArtPageNotifier_ValueChanged);
                 artPageNotifier.ClearValueBinding();
             }
             artPageNotifier = new SourceBinding(SelectedPageDisplay, notifierPath);
-            artPageNotifier.ValueChanged += new EventHandler(m_NotifierARTPage_ValueChanged);
+            artPageNotifier.ValueChanged += new EventHandler(ArtPageNotifier_ValueChanged);
         }
 
-        private void m_NotifierARTPage_ValueChanged(object sender, EventArgs e)
+        private void ArtPageNotifier_ValueChanged(object sender, EventArgs e)
         {
             if (SelectedItems.Count <= 0 || selectedItemIndex < 0 || selectedItemIndex >= this.Items.Count || SelectedPageDisplay == null || SelectedPageDisplay.ARTPage == null)
             {

@@ -74,7 +74,7 @@ namespace ImageGear.Windows.Controls
 		#region Framework layer
 
 		private BackgroundWorker _thumbnailBackgroundWorker;
-		private bool _isVisible;
+		private bool _isWorking;
 
 		internal BackgroundWorker ThumbnailBackgroundWorker
 		{
@@ -92,11 +92,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				return _isVisible;
+				return _isWorking;
 			}
 			set
 			{
-				_isVisible = value;
+				_isWorking = value;
 			}
 		}
 		#endregion

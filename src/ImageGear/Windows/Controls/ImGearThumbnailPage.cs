@@ -33,7 +33,7 @@ namespace ImageGear.Windows.Controls
 		/// ItemsSourceProperty
 		/// </summary>
 		public static readonly DependencyProperty ItemsSourceProperty =
-			DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(ImGearThumbnailMultiPageAdapter), new PropertyMetadata(null, items_Changed));
+			DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(ImGearThumbnailMultiPageAdapter), new PropertyMetadata(null, OnItemsSourceChanged));
 
 		/// <summary>
 		/// Gets or sets a collection used to generate the panel's content. Create 
@@ -46,7 +46,7 @@ namespace ImageGear.Windows.Controls
 		}
 
 
-		private static void items_Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			ImGearThumbnailMultiPageAdapter adapter = d as ImGearThumbnailMultiPageAdapter;
 
@@ -84,7 +84,7 @@ namespace ImageGear.Windows.Controls
 				{
 					if (source is ImGearPage)
 					{
-						adapter._pageList.Add(new ImGearThumbnailPage((object)(ImGearPage)source, caption));
+						adapter._pageList.Add(new ImGearThumbnailPage(source, caption));
 					}
 					else if (source is ImGearDocument)
 					{
