@@ -69,7 +69,7 @@ namespace PageBindings
 
 		public ImGearZoomInfo GetZoomInfo()
 		{
-			return pageView.Display.GetZoomInfo((IImGearScrollableView)pageView);
+			return pageView.Display.GetZoomInfo(pageView);
 		}
 
 		public void InvalidateCommands()
@@ -353,67 +353,67 @@ namespace PageBindings
 
 		public ImGearARTText CloneTextTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Text).Clone() as ImGearARTText;
+			return pageView.MouseToolSettings.Annotation.Templates.Text.Clone() as ImGearARTText;
 		}
 
 		public ImGearARTRectangle CloneRectangleTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Rectangle).Clone() as ImGearARTRectangle;
+			return pageView.MouseToolSettings.Annotation.Templates.Rectangle.Clone() as ImGearARTRectangle;
 		}
 
 		public ImGearARTEllipse CloneEllipseTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Ellipse).Clone() as ImGearARTEllipse;
+			return pageView.MouseToolSettings.Annotation.Templates.Ellipse.Clone() as ImGearARTEllipse;
 		}
 
 		public ImGearARTLine CloneLineTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Line).Clone() as ImGearARTLine;
+			return pageView.MouseToolSettings.Annotation.Templates.Line.Clone() as ImGearARTLine;
 		}
 
 		public ImGearARTPolygon ClonePolygonTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Polygon).Clone() as ImGearARTPolygon;
+			return pageView.MouseToolSettings.Annotation.Templates.Polygon.Clone() as ImGearARTPolygon;
 		}
 
 		public ImGearARTPolyline ClonePolylineTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Polyline).Clone() as ImGearARTPolyline;
+			return pageView.MouseToolSettings.Annotation.Templates.Polyline.Clone() as ImGearARTPolyline;
 		}
 
 		public ImGearARTPolyRuler ClonePolyRulerTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.PolyRuler).Clone() as ImGearARTPolyRuler;
+			return pageView.MouseToolSettings.Annotation.Templates.PolyRuler.Clone() as ImGearARTPolyRuler;
 		}
 
 		public ImGearARTPoint ClonePointTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Point).Clone() as ImGearARTPoint;
+			return pageView.MouseToolSettings.Annotation.Templates.Point.Clone() as ImGearARTPoint;
 		}
 
 		public ImGearARTCurve CloneCurveTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Curve).Clone() as ImGearARTCurve;
+			return pageView.MouseToolSettings.Annotation.Templates.Curve.Clone() as ImGearARTCurve;
 		}
 
 		public ImGearARTPolyline CloneFreehandTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Freehand).Clone() as ImGearARTPolyline;
+			return pageView.MouseToolSettings.Annotation.Templates.Freehand.Clone() as ImGearARTPolyline;
 		}
 
 		public ImGearARTImage CloneImageTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Image).Clone() as ImGearARTImage;
+			return pageView.MouseToolSettings.Annotation.Templates.Image.Clone() as ImGearARTImage;
 		}
 
 		public ImGearARTRuler CloneRulerTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Ruler).Clone() as ImGearARTRuler;
+			return pageView.MouseToolSettings.Annotation.Templates.Ruler.Clone() as ImGearARTRuler;
 		}
 
 		public ImGearARTProtractor CloneProtractorTemplate()
 		{
-			return ((ImGearARTMark)pageView.MouseToolSettings.Annotation.Templates.Protractor).Clone() as ImGearARTProtractor;
+			return pageView.MouseToolSettings.Annotation.Templates.Protractor.Clone() as ImGearARTProtractor;
 		}
 
 		public ImGearARTMarkType MarkType

@@ -82,7 +82,7 @@ namespace ImageGear.Windows.Controls
 
 		public static readonly DependencyProperty PolyMarkAutoRollbackThresholdProperty =
 			DependencyProperty.Register("PolyMarkAutoRollbackThreshold", typeof(double), typeof(ImGearAnnotationSettings),
-			new PropertyMetadata((double)40.00 * Math.PI));
+			new PropertyMetadata(40.00 * Math.PI));
 
 		public static readonly DependencyProperty TemplatesProperty =
 			DependencyProperty.Register("Templates", typeof(ImGearAnnotationTemplates), typeof(ImGearAnnotationSettings),

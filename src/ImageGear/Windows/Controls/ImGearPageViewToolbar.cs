@@ -56,7 +56,7 @@ namespace ImageGear.Windows.Controls
                 if (tool == null)
                     return;
 
-                if ((ImGearMouseTool)tool.MouseTool == ImGearMouseTool.None)
+                if (tool.MouseTool == ImGearPageViewToolbarMouseTool.Custom)
                     return;
 
                 MouseTool = (ImGearMouseTool)(tool.MouseTool - 1);

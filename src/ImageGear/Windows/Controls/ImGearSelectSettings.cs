@@ -64,7 +64,7 @@ namespace ImageGear.Windows.Controls
 
             Setter setter = new Setter(Rectangle.StrokeProperty, new SolidColorBrush(Colors.Gray));
             style.Setters.Add(setter);
-            Setter setter1 = new Setter(Rectangle.StrokeThicknessProperty, (double)1);
+            Setter setter1 = new Setter(Rectangle.StrokeThicknessProperty, 1.0);
             style.Setters.Add(setter1);
 
             SelectionVisual.Style = style;

@@ -112,67 +112,67 @@ namespace ImageGear.Windows.Controls {
             ImGearPageViewContextMenu menu = (ImGearPageViewContextMenu)this.ContextMenu;
             switch (mark.Type) {
                 case ImGearARTMarkType.ImGearARTMarkCurve:
-                    activeAnnotation = new CurveAnnotation((IArtContext)artContext, (ImGearARTCurve)mark);
+                    activeAnnotation = new CurveAnnotation(artContext, (ImGearARTCurve)mark);
                     for (int i = 0; i < menu.AnnotationItems.Curve.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Curve[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolyline:
-                    activeAnnotation = new PolylineAnnotation((IArtContext)artContext, (ImGearARTPolyline)mark);
+                    activeAnnotation = new PolylineAnnotation(artContext, (ImGearARTPolyline)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polyline.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Polyline[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkRuler:
-                    activeAnnotation = new RulerAnnotation((IArtContext)artContext, (ImGearARTRuler)mark);
+                    activeAnnotation = new RulerAnnotation(artContext, (ImGearARTRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ruler.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Ruler[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkEllipse:
-                    activeAnnotation = new EllipseAnnotation((IArtContext)artContext, (ImGearARTEllipse)mark);
+                    activeAnnotation = new EllipseAnnotation(artContext, (ImGearARTEllipse)mark);
                     for (int i = 0; i < menu.AnnotationItems.Ellipse.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Ellipse[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkRectangle:
-                    activeAnnotation = new RectangleAnnotation((IArtContext)artContext, (ImGearARTRectangle)mark);
+                    activeAnnotation = new RectangleAnnotation(artContext, (ImGearARTRectangle)mark);
                     for (int i = 0; i < menu.AnnotationItems.Rectangle.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Rectangle[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolygon:
-                    activeAnnotation = new PolygonAnnotation((IArtContext)artContext, (ImGearARTPolygon)mark);
+                    activeAnnotation = new PolygonAnnotation(artContext, (ImGearARTPolygon)mark);
                     for (int i = 0; i < menu.AnnotationItems.Polygon.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Polygon[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkLine:
-                    activeAnnotation = new LineAnnotation((IArtContext)artContext, (ImGearARTLine)mark);
+                    activeAnnotation = new LineAnnotation(artContext, (ImGearARTLine)mark);
                     for (int i = 0; i < menu.AnnotationItems.Line.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Line[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkText:
-                    activeAnnotation = new TextAnnotation((IArtContext)artContext, (ImGearARTText)mark);
+                    activeAnnotation = new TextAnnotation(artContext, (ImGearARTText)mark);
                     for (int i = 0; i < menu.AnnotationItems.Text.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Text[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPoint:
-                    activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
+                    activeAnnotation = new GenericAnnotationMenu(artContext, mark);
                     for (int i = 0; i < menu.AnnotationItems.Point.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Point[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkImage:
-                    activeAnnotation = new ImageAnnotation((IArtContext)artContext, (ImGearARTImage)mark);
+                    activeAnnotation = new ImageAnnotation(artContext, (ImGearARTImage)mark);
                     for (int i = 0; i < menu.AnnotationItems.Image.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Image[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkPolyRuler:
-                    activeAnnotation = new PolyRulerAnnotation((IArtContext)artContext, (ImGearARTPolyRuler)mark);
+                    activeAnnotation = new PolyRulerAnnotation(artContext, (ImGearARTPolyRuler)mark);
                     for (int i = 0; i < menu.AnnotationItems.PolyRuler.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.PolyRuler[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkProtractor:
-                    activeAnnotation = new ProtractorAnnotation((IArtContext)artContext, (ImGearARTProtractor)mark);
+                    activeAnnotation = new ProtractorAnnotation(artContext, (ImGearARTProtractor)mark);
                     for (int i = 0; i < menu.AnnotationItems.Protractor.Count; i++)
                         contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Protractor[i]));
                     break;
                 case ImGearARTMarkType.ImGearARTMarkCustom:
-                    activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext, mark);
+                    activeAnnotation = new GenericAnnotationMenu(artContext, mark);
                     if (menu.AnnotationItems.Custom != null && menu.AnnotationItems.Custom.ContainsKey(mark.GetType().Name))
                     {
                         ImGearCustomMarkMenuItemCollection items = null;
@@ -183,7 +183,7 @@ namespace ImageGear.Windows.Controls {
                     break;
             }
             if (activeAnnotation == null)
-                activeAnnotation = new GenericAnnotationMenu((IArtContext)artContext);
+                activeAnnotation = new GenericAnnotationMenu(artContext);
             for (int i = 0; i < menu.AnnotationItems.Common.Count; i++)
                 contextMenu.Items.Add(activeAnnotation.PrepareContextMenuItem(menu.AnnotationItems.Common[i]));
         }

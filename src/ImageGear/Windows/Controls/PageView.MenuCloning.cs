@@ -231,10 +231,9 @@ namespace ImageGear.Windows.Controls
 				if (zoomPerCent > 0)
 				{
 					ImGearZoomInfo info = Display.GetZoomInfo(this);
-					int intZoom = zoomPerCent;
 					if (info.Horizontal.Fixed)
 					{
-						if ((int)(info.Horizontal.Value * 100 + 0.5) == intZoom)
+						if ((int)(info.Horizontal.Value * 100 + 0.5) == zoomPerCent)
 							mi.IsChecked = true;
 					}
 				}
@@ -266,7 +265,7 @@ namespace ImageGear.Windows.Controls
 
 		#endregion
 
-		#region Support for ART-113971
+		#region Annotation services
 
 		public bool AnnotationsAreAvailable()
 		{

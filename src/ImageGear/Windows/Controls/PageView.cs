@@ -421,16 +421,11 @@ namespace ImageGear.Windows.Controls
 		{
 			get
 			{
-				ImGearPage result;
 				if (Display == null)
 				{
-					result = null;
+					return null;
 				}
-				else
-				{
-					result = Display.Page;
-				}
-				return result;
+				return Display.Page;
 			}
 			set
 			{
