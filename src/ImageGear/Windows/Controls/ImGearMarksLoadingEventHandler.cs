@@ -1,7 +1,7 @@
 namespace ImageGear.Windows.Controls
 {
 	/// <summary>
-	/// Encapsulates a method that will handle the <see cref="PageView.MarksLoading"/> event.
+	/// Encapsulates a method that will handle the <see cref="ImGearThumbnailList.MarksLoading"/> event.
 	/// </summary>
 	/// <param name="sender">Specifies the sender of the event.</param>
 	/// <param name="e">Specifies <see cref="ImGearMarksLoadingEventArgs"/> event arguments.</param>

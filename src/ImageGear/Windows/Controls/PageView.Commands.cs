@@ -180,7 +180,7 @@ public partial class PageView
   void notifier_PageValueChanged(object sender, EventArgs e)
   {
     if (AnnotationsAreAvailable())
-      RefreshMarkEditorManager();
+      RefreshAnnotationModeController();
 
     if (Display.InternalUseOnly() is ImGearPageDisplay)
     {
@@ -215,7 +215,7 @@ public partial class PageView
 
   #region Methods
 
-  private void RefreshMarkEditorManager()
+  private void RefreshAnnotationModeController()
   {
     annotationModeController.Refresh();
   }

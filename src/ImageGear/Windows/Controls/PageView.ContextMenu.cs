@@ -219,7 +219,7 @@ namespace ImageGear.Windows.Controls {
             contextMenu.Closed += ContextMenu_Closed;
 	        ContextMenu.DataContext = this;
             contextMenu.DataContext = ContextMenu.DataContext;
-            Point tmppoint = Mouse.GetPosition(this);
+            Point mousePosition = Mouse.GetPosition(this);
             if (Display == null)
                 return;
 
@@ -235,11 +235,11 @@ namespace ImageGear.Windows.Controls {
                 }
                 else {
 	                ImGearARTPage page = (ImGearARTPage)Display.ARTPage;
-                    ImGearDoublePoint[] deviceArea = new ImGearDoublePoint[] { new ImGearDoublePoint(tmppoint.X, tmppoint.Y), //center
-                                                                                new ImGearDoublePoint(tmppoint.X - 1, tmppoint.Y), new ImGearDoublePoint(tmppoint.X + 1, tmppoint.Y), //right and left points
-                                                                                new ImGearDoublePoint(tmppoint.X - 2, tmppoint.Y), new ImGearDoublePoint(tmppoint.X + 2, tmppoint.Y), //right left 2nd points
-                                                                                new ImGearDoublePoint(tmppoint.X, tmppoint.Y - 1), new ImGearDoublePoint(tmppoint.X, tmppoint.Y + 1), //top and bottom
-                                                                                new ImGearDoublePoint(tmppoint.X, tmppoint.Y - 2), new ImGearDoublePoint(tmppoint.X, tmppoint.Y + 2) }; //bottom and top 2nd points
+                    ImGearDoublePoint[] deviceArea = new ImGearDoublePoint[] { new ImGearDoublePoint(mousePosition.X, mousePosition.Y), //center
+                                                                                new ImGearDoublePoint(mousePosition.X - 1, mousePosition.Y), new ImGearDoublePoint(mousePosition.X + 1, mousePosition.Y), //right and left points
+                                                                                new ImGearDoublePoint(mousePosition.X - 2, mousePosition.Y), new ImGearDoublePoint(mousePosition.X + 2, mousePosition.Y), //right left 2nd points
+                                                                                new ImGearDoublePoint(mousePosition.X, mousePosition.Y - 1), new ImGearDoublePoint(mousePosition.X, mousePosition.Y + 1), //top and bottom
+                                                                                new ImGearDoublePoint(mousePosition.X, mousePosition.Y - 2), new ImGearDoublePoint(mousePosition.X, mousePosition.Y + 2) }; //bottom and top 2nd points
 
                     foreach (ImGearDoublePoint area in deviceArea) {
                         index = Display.HitTestCanvas(area, this, Canvas, 0, 0);

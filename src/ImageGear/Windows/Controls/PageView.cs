@@ -582,24 +582,24 @@ namespace ImageGear.Windows.Controls
 			add
 			{
 				EventHandler current;
-				EventHandler value2;
+				EventHandler combined;
 				do
 				{
 					current = pageZoomed;
-					value2 = (EventHandler)Delegate.Combine(current, value);
+					combined = (EventHandler)Delegate.Combine(current, value);
 				}
-				while (Interlocked.CompareExchange(ref pageZoomed, value2, current) != current);
+				while (Interlocked.CompareExchange(ref pageZoomed, combined, current) != current);
 			}
 			remove
 			{
-				EventHandler current2;
-				EventHandler value2;
+				EventHandler current;
+				EventHandler removed;
 				do
 				{
-					current2 = pageZoomed;
-					value2 = (EventHandler)Delegate.Remove(current2, value);
+					current = pageZoomed;
+					removed = (EventHandler)Delegate.Remove(current, value);
 				}
-				while (Interlocked.CompareExchange(ref pageZoomed, value2, current2) != current2);
+				while (Interlocked.CompareExchange(ref pageZoomed, removed, current) != current);
 			}
 		}
 
