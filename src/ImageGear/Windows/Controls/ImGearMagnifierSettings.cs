@@ -41,7 +41,7 @@ namespace ImageGear.Windows.Controls
         {
             Assembly asm = Assembly.GetExecutingAssembly();
             string cursorUri = string.Format("pack://application:,,,/{0};component/Resources/ZoomIn.cur", asm.GetName().Name);
-            System.IO.Stream cursorStream = System.Windows.Application.GetResourceStream(new Uri(cursorUri)).Stream;
+            using System.IO.Stream cursorStream = System.Windows.Application.GetResourceStream(new Uri(cursorUri)).Stream;
             Cursor = new Cursor(cursorStream);
         }
 

@@ -56,7 +56,7 @@ namespace ImageGear.Windows.Controls
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             string assemblyPath = "/" + assembly.GetName().Name + ";component/Cursor/Select.cur";
-            Stream myFileStream = Application.GetResourceStream(new Uri(assemblyPath, UriKind.Relative)).Stream;
+            using Stream myFileStream = Application.GetResourceStream(new Uri(assemblyPath, UriKind.Relative)).Stream;
             Cursor = new Cursor(myFileStream);
 
             SelectionVisual = new Rectangle();

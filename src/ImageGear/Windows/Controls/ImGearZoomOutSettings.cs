@@ -18,7 +18,7 @@ namespace ImageGear.Windows.Controls
         {
             Assembly myAssembly = Assembly.GetExecutingAssembly();
             string cursorPath = string.Format(@"pack://application:,,,/{0};component/Resources/Cursors/ZoomOut_indev.cur",myAssembly.GetName().Name);
-            Stream s = Application.GetResourceStream(new Uri(cursorPath)).Stream;
+            using Stream s = Application.GetResourceStream(new Uri(cursorPath)).Stream;
             Cursor = new Cursor(s);
         }
 
