@@ -17,7 +17,13 @@ namespace PageBindings
 		public TValue GetValue(TKey key)
 		{
 			lock (this.keys)
-				return this.entries[key].Value;
+			{
+				TValue value = this.entries[key].Value;
+				// A read makes the entry the most recently used.
+				this.keys.Remove(key);
+				this.keys.Add(key);
+				return value;
+			}
 		}
 
 		public bool Contains(TKey key)

@@ -24,6 +24,21 @@ namespace ImageGear19.Windows.Controls.Tests
         }
 
         [Fact]
+        public void ReadEntryIsEvictedLast()
+        {
+            var cache = new LruCache<string, int>(10);
+            cache.Add("a", 1, 5);
+            cache.Add("b", 2, 5);
+            cache.GetValue("a");
+
+            cache.Add("c", 3, 5);
+
+            Assert.True(cache.Contains("a"));
+            Assert.False(cache.Contains("b"));
+            Assert.True(cache.Contains("c"));
+        }
+
+        [Fact]
         public void RemoveFreesItsSize()
         {
             var cache = new LruCache<string, int>(10);

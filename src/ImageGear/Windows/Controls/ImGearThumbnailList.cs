@@ -63,6 +63,8 @@ namespace ImageGear.Windows.Controls
             timer.Interval = TimeSpan.FromMilliseconds(20);
             timer.Tick += new EventHandler(timer_Tick);
             timer.Start();
+            this.Loaded += delegate { timer.Start(); };
+            this.Unloaded += delegate { timer.Stop(); };
         }
 
         private void timer_Tick(object sender, EventArgs e)
@@ -329,6 +331,7 @@ namespace ImageGear.Windows.Controls
         private void loadCurrentFullImageBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             PageLoadRequest request = (PageLoadRequest)e.Argument;
+            e.Result = request;
             lock (request.ThumbnailPage.Source)
             {
                 if (artPages.ContainsKey(request.ThumbnailPage))
@@ -388,6 +391,10 @@ namespace ImageGear.Windows.Controls
                     {
                         ShowSelectedPage(pageCache.GetValue(request.ThumbnailPage), request.ARTPage, StringDecoder.DecodeString(769315641));
                     }
+                    else
+                    {
+                        SelectedPageDisplay = null;
+                    }
                 }
             }
         }
@@ -433,7 +440,7 @@ namespace ImageGear.Windows.Controls
             int size = 0;
             if (page.DIB != null && page.DIB.BitsPerChannel != 0)
             {
-                size = page.DIB.Height * ((page.DIB.Width * page.DIB.BitsPerChannel * page.DIB.ChannelCount + 31) & -32) / page.DIB.BitsPerChannel;
+                size = page.DIB.Height * (((page.DIB.Width * page.DIB.BitsPerChannel * page.DIB.ChannelCount + 31) & -32) / 8);
             }
             return size;
         }
@@ -1468,9 +1475,7 @@ namespace ImageGear.Windows.Controls
             {
                 try
                 {
-                    CheckConversionSupport();
-                    conversionSupported = true;
-                    return true;
+                    conversionSupported = CheckConversionSupport();
                 }
                 catch
                 {

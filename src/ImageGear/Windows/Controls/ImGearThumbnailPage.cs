@@ -53,16 +53,16 @@ namespace ImageGear.Windows.Controls
 			//Clear list
 			adapter._pageList.Clear();
 
+			//Remove First
+			if (e.OldValue is System.Collections.Specialized.INotifyCollectionChanged)
+				((System.Collections.Specialized.INotifyCollectionChanged)(e.OldValue)).CollectionChanged -= adapter.ItemsSource_CollectionChanged;
+
 			//Check ItemsSource is null
 			if (adapter.ItemsSource == null)
 			{
 				adapter.RaiseCollectionReset();
 				return;
 			}
-
-			//Remove First
-			if (adapter.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged)
-				((System.Collections.Specialized.INotifyCollectionChanged)(adapter.ItemsSource)).CollectionChanged -= adapter.ItemsSource_CollectionChanged;
 
 			//Then register to observe item source collection change event
 			if (adapter.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged)
